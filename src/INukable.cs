@@ -1,0 +1,7 @@
+/// <summary>
+/// Contract for objects that can receive nuke damage through ApplyNukeDamage.
+/// </summary>
+public interface INukable
+{
+    void ApplyNukeDamage();
+}

@@ -1,0 +1,9 @@
+/*
+ * A component that only stores a text note on its object.
+ */
+using UnityEngine;
+
+public class Note : MonoBehaviour
+{
+    public string note;
+}

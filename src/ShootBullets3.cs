@@ -1,0 +1,3 @@
+public class ShootBullets3 : ShootBullets
+{
+}
