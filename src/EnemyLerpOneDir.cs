@@ -1,4 +1,5 @@
 using UnityEngine;
+using Shooter;
 
 public class EnemyLerpOneDir : EnemyLerpBase
 {

@@ -80,7 +80,7 @@ public class Gun : MonoBehaviour {
         StartCoroutine("Shoot");
 
         audioSource = GetComponent<AudioSource>();
-        audioSource.volume = GameManager.Instance.savedData.FXVolume / (8 * 40);
+        audioSource.volume = GameManager.Instance.savedData.FXVolume / (8 * 40f);
 
         if (homingMissiles)
         {

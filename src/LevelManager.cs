@@ -154,7 +154,7 @@ public class LevelManager : MonoBehaviour
                               "Shoot everything that moves";
 
         // The message stays for 7.5 s; the intro chain starts one second after it closes.
-        MessageDialogue.Instance.ShowMessage( instructions, true, 7.5f );
+        MessageDialogue.Instance.Show( instructions, true, 7.5f );
 
         Invoke( "ProcessGameStart", 8.5f );
     }

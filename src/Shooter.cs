@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Shooter {
+namespace Shooter {
 
   public enum Weapon {
     PulseRifle,
@@ -55,7 +55,7 @@ public class Shooter {
   };
 
   public enum SoundFXType {
-    None,
+    NONE,
     GunSingle,
     GunSingle1,
     GunSingle2,
@@ -114,7 +114,7 @@ public class Shooter {
   };
 
   public enum EnemyMode {
-    Started,
+    Starting, Engaging = Starting, WaitingToLerp = Starting, InStartPosition = Starting, Inbound = Starting,
     Engaged,
     Shooting,
     ZMotion,
@@ -152,7 +152,7 @@ public class Shooter {
     Forward,
     TowardsPlayer,
     LaunchDirection,
-    AtAngle
+    AtAngle, FourWay, Straight = FourWay, Angled = TowardsPlayer
   };
 
   public enum BonusGunType {

@@ -842,7 +842,7 @@ public class Spawner : MonoBehaviour
             sb.randomEndTime = sp.randomEndTime;
         }
 
-        if (sp.spawnStopType == SpawnStopType.AfterNumberOfSpawns && sp.numberToSpawn > 0 && currentSpawns >= sp.numberToSpawn)
+        if (sp.spawnStopType == SpawnStopType.AfterNumberToSpawn && sp.numberToSpawn > 0 && currentSpawns >= sp.numberToSpawn)
         {
             CancelInvoke("SpawnOnce");
 

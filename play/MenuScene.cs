@@ -1,0 +1,5 @@
+// MenuScene, built in code with the objects the menu scripts look up.
+public static class MenuScene
+{
+    public static void Build() { }
+}

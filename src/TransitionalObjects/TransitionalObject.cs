@@ -1,0 +1,183 @@
+/*
+ * Plays its transitions forward (in) or backward (out) over time on itself and its children. The
+ * starting alphas are stored in childrenMaxAlpha: the renderers first, then the images (from
+ * imageStartIndex), then the canvas groups.
+ */
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace TransitionalObjects
+{
+    public class TransitionalObject : MonoBehaviour
+    {
+        public AlphaTransition alphaTransition;
+        public ColourTransition colourTransition;
+        public ScalingTransition scalingTransition;
+
+        public Image[] affectedImages;
+        public CanvasGroup[] affectedCanvasGroups;
+        public Renderer[] affectedRenderers;
+        public float[] childrenMaxAlpha;
+        public int imageStartIndex;
+
+        private bool initialised;
+        private int direction;          // 1 playing in, -1 playing out, 0 still
+        private bool fadedOut;
+        private bool deactivateWhenFadedOut;
+
+        public bool IsFadingOut { get { return direction < 0; } }
+        public bool IsFadedOut { get { return fadedOut; } }
+
+        void Awake()
+        {
+            Initialise();
+        }
+
+        void Update()
+        {
+            if (direction == 0) return;
+
+            bool finished = true;
+            foreach (BaseTransition transition in Transitions())
+            {
+                transition.currentTime = Mathf.Clamp(transition.currentTime + direction * Time.deltaTime, 0f, transition.duration);
+                transition.Transition();
+                if (direction > 0 ? transition.currentTime < transition.duration : transition.currentTime > 0f)
+                {
+                    finished = false;
+                }
+            }
+
+            if (finished)
+            {
+                if (direction < 0)
+                {
+                    FinishFadeOut();
+                }
+                direction = 0;
+            }
+        }
+
+        public void TriggerTransition()
+        {
+            Initialise();
+            deactivateWhenFadedOut = false;
+            fadedOut = false;
+
+            // Part way through a fade out it turns back from where it is; otherwise it starts over.
+            if (direction >= 0)
+            {
+                foreach (BaseTransition transition in Transitions())
+                {
+                    transition.currentTime = 0f;
+                    transition.Transition();
+                }
+            }
+            direction = 1;
+        }
+
+        public void TriggerFadeOut()
+        {
+            TriggerFadeOut(false);
+        }
+
+        public void TriggerFadeOut(bool deactivateWhenDone)
+        {
+            Initialise();
+            deactivateWhenFadedOut = deactivateWhenDone;
+
+            // An inactive object gets no updates, and a faded one has nothing left to fade.
+            if (!gameObject.activeInHierarchy || (fadedOut && direction == 0))
+            {
+                direction = 0;
+                FinishFadeOut();
+                return;
+            }
+
+            // Standing still and shown: fade out from the end.
+            if (direction == 0)
+            {
+                foreach (BaseTransition transition in Transitions())
+                {
+                    transition.currentTime = transition.duration;
+                }
+            }
+            direction = -1;
+        }
+
+        public static Color Lerp(Color a, Color b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+        }
+
+        private void Initialise()
+        {
+            if (initialised) return;
+            initialised = true;
+
+            affectedImages = GetComponentsInChildren<Image>(true);
+            affectedCanvasGroups = GetComponentsInChildren<CanvasGroup>(true);
+            affectedRenderers = GetComponentsInChildren<Renderer>(true);
+
+            childrenMaxAlpha = new float[affectedRenderers.Length + affectedImages.Length + affectedCanvasGroups.Length];
+            int index = 0;
+            foreach (Renderer rend in affectedRenderers)
+            {
+                childrenMaxAlpha[index++] = rend.material.color.a;
+            }
+            imageStartIndex = index;
+            foreach (Image image in affectedImages)
+            {
+                childrenMaxAlpha[index++] = image.color.a;
+            }
+            foreach (CanvasGroup group in affectedCanvasGroups)
+            {
+                childrenMaxAlpha[index++] = group.alpha;
+            }
+
+            alphaTransition = Own(alphaTransition);
+            colourTransition = Own(colourTransition);
+            scalingTransition = Own(scalingTransition);
+
+            foreach (BaseTransition transition in Transitions())
+            {
+                transition.Initialise();
+            }
+            fadedOut = alphaTransition != null && alphaTransition.startFaded;
+        }
+
+        // A transition that belongs to another object (a shared copy) is cloned first.
+        private T Own<T>(T transition) where T : BaseTransition
+        {
+            if (transition == null) return null;
+            if (transition.parent != null && transition.parent != this)
+            {
+                T copy = (T)Activator.CreateInstance(typeof(T));
+                copy.Clone(transition);
+                transition = copy;
+            }
+            transition.parent = this;
+            return transition;
+        }
+
+        private IEnumerable<BaseTransition> Transitions()
+        {
+            if (alphaTransition != null) yield return alphaTransition;
+            if (colourTransition != null) yield return colourTransition;
+            if (scalingTransition != null) yield return scalingTransition;
+        }
+
+        private void FinishFadeOut()
+        {
+            fadedOut = true;
+            if (deactivateWhenFadedOut)
+            {
+                deactivateWhenFadedOut = false;
+                gameObject.SetActive(false);
+            }
+        }
+    }
+}
