@@ -1,5 +1,6 @@
 // Small builders the scenes share: objects, labels, buttons, prefabs and placeholder clips (art is blank).
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -42,4 +43,13 @@ public static class Make
     }
 
     public static AudioClip Clip(string name, float length = 1f) { return new AudioClip(name, length); }
+
+    /// <summary>Puts a placeholder clip, named after the field, in each AudioClip field; arrays get `count` clips.</summary>
+    public static T Clips<T>(T c, int count = 6) where T : Component
+    {
+        foreach (var f in c.GetType().GetFields())
+            if (f.FieldType == typeof(AudioClip)) f.SetValue(c, Clip(f.Name));
+            else if (f.FieldType == typeof(AudioClip[])) f.SetValue(c, Enumerable.Range(1, count).Select(i => Clip(f.Name + i)).ToArray());
+        return c;
+    }
 }
