@@ -4,30 +4,12 @@
  */
 using UnityEngine;
 
-public class ConfirmDialogueScreen : MonoBehaviour
+public class ConfirmDialogueScreen : DialogueScreen
 {
     public static ConfirmDialogueScreen Instance;
 
     void Awake()
     {
         Instance = this;
-    }
-
-    public void Show()
-    {
-        SetChildrenActive(true);
-    }
-
-    public void Close()
-    {
-        SetChildrenActive(false);
-    }
-
-    private void SetChildrenActive(bool active)
-    {
-        foreach (Transform child in transform)
-        {
-            child.gameObject.SetActive(active);
-        }
     }
 }

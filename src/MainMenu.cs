@@ -3,7 +3,7 @@
  */
 using UnityEngine;
 
-public class MainMenu : MonoBehaviour
+public class MainMenu : DialogueScreen
 {
     public static MainMenu Instance;
 
@@ -15,18 +15,5 @@ public class MainMenu : MonoBehaviour
     public void Minimise()
     {
         SetChildrenActive(false);
-    }
-
-    public void Show()
-    {
-        SetChildrenActive(true);
-    }
-
-    private void SetChildrenActive(bool active)
-    {
-        foreach (Transform child in transform)
-        {
-            child.gameObject.SetActive(active);
-        }
     }
 }

@@ -6,7 +6,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class MessageDialogue : MonoBehaviour
+public class MessageDialogue : DialogueScreen
 {
     public static MessageDialogue Instance;
 
@@ -32,17 +32,9 @@ public class MessageDialogue : MonoBehaviour
         }
     }
 
-    public void Close()
+    public override void Close()
     {
         CancelInvoke("Close");
-        SetChildrenActive(false);
-    }
-
-    private void SetChildrenActive(bool active)
-    {
-        foreach (Transform child in transform)
-        {
-            child.gameObject.SetActive(active);
-        }
+        base.Close();
     }
 }

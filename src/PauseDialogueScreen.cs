@@ -4,7 +4,7 @@
  */
 using UnityEngine;
 
-public class PauseDialogueScreen : MonoBehaviour
+public class PauseDialogueScreen : DialogueScreen
 {
     public static PauseDialogueScreen Instance;
 
@@ -13,23 +13,15 @@ public class PauseDialogueScreen : MonoBehaviour
         Instance = this;
     }
 
-    public void Show()
+    public override void Show()
     {
-        SetChildrenActive(true);
+        base.Show();
         GameManager.Instance.IsPaused = true;
     }
 
-    public void Close()
+    public override void Close()
     {
-        SetChildrenActive(false);
+        base.Close();
         GameManager.Instance.IsPaused = false;
-    }
-
-    private void SetChildrenActive(bool active)
-    {
-        foreach (Transform child in transform)
-        {
-            child.gameObject.SetActive(active);
-        }
     }
 }

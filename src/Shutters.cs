@@ -3,30 +3,12 @@
  */
 using UnityEngine;
 
-public class Shutters : MonoBehaviour
+public class Shutters : DialogueScreen
 {
     public static Shutters Instance;
 
     void Awake()
     {
         Instance = this;
-    }
-
-    public void Show()
-    {
-        SetChildrenActive(true);
-    }
-
-    public void Close()
-    {
-        SetChildrenActive(false);
-    }
-
-    private void SetChildrenActive(bool active)
-    {
-        foreach (Transform child in transform)
-        {
-            child.gameObject.SetActive(active);
-        }
     }
 }

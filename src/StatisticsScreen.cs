@@ -5,7 +5,7 @@
  */
 using UnityEngine;
 
-public class StatisticsScreen : MonoBehaviour
+public class StatisticsScreen : DialogueScreen
 {
     public static StatisticsScreen Instance;
 
@@ -16,7 +16,7 @@ public class StatisticsScreen : MonoBehaviour
         Instance = this;
     }
 
-    public void Show()
+    public override void Show()
     {
         SetChildrenActive(true);
 
@@ -39,19 +39,6 @@ public class StatisticsScreen : MonoBehaviour
             StatDisplay display = rows[i].GetComponent<StatDisplay>();
             display.InitStatDisplay(names[i], values[i], "normal");
             display.RefreshDisplay(StepDuration);
-        }
-    }
-
-    public void Close()
-    {
-        SetChildrenActive(false);
-    }
-
-    private void SetChildrenActive(bool active)
-    {
-        foreach (Transform child in transform)
-        {
-            child.gameObject.SetActive(active);
         }
     }
 }
