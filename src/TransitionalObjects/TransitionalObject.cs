@@ -1,7 +1,7 @@
 /*
  * Plays its transitions forward (in) or backward (out) over time on itself and its children. The
- * starting alphas are stored in childrenMaxAlpha: the renderers first, then the images (from
- * imageStartIndex), then the canvas groups.
+ * starting alphas are stored in childrenMaxAlpha: the renderers first, then (from imageStartIndex)
+ * the canvas groups, or the images where there is no canvas group.
  */
 using System;
 using System.Collections.Generic;
@@ -42,7 +42,8 @@ namespace TransitionalObjects
             bool finished = true;
             foreach (BaseTransition transition in Transitions())
             {
-                transition.currentTime = Mathf.Clamp(transition.currentTime + direction * Time.deltaTime, 0f, transition.duration);
+                // A zero duration still runs a moment, so it ends shown when playing in.
+                transition.currentTime = Mathf.Clamp(transition.currentTime + direction * Time.deltaTime, 0f, Mathf.Max(transition.duration, 1e-4f));
                 transition.Transition();
                 if (direction > 0 ? transition.currentTime < transition.duration : transition.currentTime > 0f)
                 {
@@ -118,8 +119,10 @@ namespace TransitionalObjects
             if (initialised) return;
             initialised = true;
 
-            affectedImages = GetComponentsInChildren<Image>(true);
+            // A canvas group fades the images under it, so the images are taken only where there
+            // is none; AlphaTransition reads either kind's alphas from imageStartIndex.
             affectedCanvasGroups = GetComponentsInChildren<CanvasGroup>(true);
+            affectedImages = affectedCanvasGroups.Length > 0 ? new Image[0] : GetComponentsInChildren<Image>(true);
             affectedRenderers = GetComponentsInChildren<Renderer>(true);
 
             childrenMaxAlpha = new float[affectedRenderers.Length + affectedImages.Length + affectedCanvasGroups.Length];
