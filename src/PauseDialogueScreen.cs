@@ -1,6 +1,6 @@
 /*
- * The pause screen. Show shows it and pauses the game through GameManager.IsPaused; Close hides it
- * and resumes the game.
+ * The pause screen. Show shows it and pauses the game through GameManager.IsPaused and stops the
+ * clock (Time.timeScale 0), so bodies in flight hold still too; Close hides it and resumes the game.
  */
 using UnityEngine;
 
@@ -17,11 +17,13 @@ public class PauseDialogueScreen : DialogueScreen
     {
         base.Show();
         GameManager.Instance.IsPaused = true;
+        Time.timeScale = 0f;
     }
 
     public override void Close()
     {
         base.Close();
         GameManager.Instance.IsPaused = false;
+        Time.timeScale = 1f;
     }
 }

@@ -25,7 +25,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get { return Engine.Now; } }
-        public static float deltaTime { get { return fixedDeltaTime; } }
+        /// <summary>0 stops the clock: no FixedUpdate or physics, deltaTime 0, timed waits and Invokes hold.</summary>
+        public static float timeScale = 1f;
+        public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
     }
 

@@ -29,6 +29,8 @@ namespace UnityEngine
         /// <summary>How many scenes have loaded, so the host can tell that a load happened.</summary>
         public static int Loads;
         public static float Now;
+        // The clock is summed in double, as Unity keeps it, so late in a level a wait still ends on its frame.
+        static double clock;
 
         /// <summary>Inactive holder for prefabs: not found, not updated, cloned as active objects.</summary>
         public static Transform PrefabRoot
@@ -58,6 +60,8 @@ namespace UnityEngine
             pendingScene = null;
             QuitRequested = false;
             Now = 0;
+            clock = 0;
+            Time.timeScale = 1f;
             Input.Release();
         }
 
@@ -70,16 +74,21 @@ namespace UnityEngine
         public static void Step()
         {
             RunStarts();
-            foreach (var b in Active()) Call(b, "FixedUpdate", null, false);
-            Physics2D.Step(Time.fixedDeltaTime);
-            Physics.Step(Time.fixedDeltaTime);
+            if (Time.timeScale > 0f)
+            {
+                foreach (var b in Active()) Call(b, "FixedUpdate", null, false);
+                Physics2D.Step(Time.fixedDeltaTime);
+                Physics.Step(Time.fixedDeltaTime);
+            }
             RunStarts();
             foreach (var b in Active()) Call(b, "Update", null, false);
             RunCoroutines();
             RunInvokes();
+            Animator.RunEvents();
             foreach (var b in Active()) Call(b, "LateUpdate", null, false);
             Input.EndFrame();
-            Now += Time.fixedDeltaTime;
+            clock += Time.fixedDeltaTime * Time.timeScale;
+            Now = (float)clock;
             foreach (var d in destroys.Where(d => d.due <= Now + 1e-4f).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
             if (pendingScene != null) LoadNow();
         }
