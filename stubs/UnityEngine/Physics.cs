@@ -44,10 +44,32 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size = Vector2.one;
+        // The box turns with the transform: half sizes along its own right and up.
+        Vector2 Half { get { Vector3 s = transform.lossyScale; return new Vector2(Mathf.Abs(size.x * s.x) / 2f, Mathf.Abs(size.y * s.y) / 2f); } }
+        Vector2[] Corners()
+        {
+            Vector2 c = Centre, r = transform.right * Half.x, u = transform.up * Half.y;
+            return new[] { c + r + u, c - r + u, c - r - u, c + r - u };
+        }
         internal override Bounds Box()
         {
-            Vector3 s = transform.lossyScale;
-            return new Bounds(Centre, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), 0f));
+            var k = Corners();
+            return new Bounds(Centre, new Vector3(k.Max(p => p.x) - k.Min(p => p.x), k.Max(p => p.y) - k.Min(p => p.y), 0f));
+        }
+        /// <summary>The point of the box nearest to p.</summary>
+        internal Vector2 Closest(Vector2 p)
+        {
+            Vector3 d = p - (Vector2)Centre, r = transform.right, u = transform.up;
+            return (Vector2)Centre + (Vector2)(r * Mathf.Clamp(Vector3.Dot(d, r), -Half.x, Half.x) + u * Mathf.Clamp(Vector3.Dot(d, u), -Half.y, Half.y));
+        }
+        // Turned boxes meet unless one of their four edge directions separates them.
+        internal override bool Overlaps(Collider2D other)
+        {
+            if (!(other is BoxCollider2D box)) return other.Overlaps(this);
+            Vector2[] a = Corners(), b = box.Corners();
+            foreach (Vector3 axis in new[] { transform.right, transform.up, box.transform.right, box.transform.up })
+                if (a.Max(p => Vector3.Dot(p, axis)) < b.Min(p => Vector3.Dot(p, axis)) || b.Max(p => Vector3.Dot(p, axis)) < a.Min(p => Vector3.Dot(p, axis))) return false;
+            return true;
         }
     }
 
@@ -60,6 +82,7 @@ namespace UnityEngine
         {
             Vector2 c = Centre;
             if (other is CircleCollider2D circle) return Vector2.Distance(c, circle.Centre) <= Radius + circle.Radius;
+            if (other is BoxCollider2D box) return Vector2.Distance(c, box.Closest(c)) <= Radius;
             Bounds b = other.Box();
             Vector2 closest = new Vector2(Mathf.Clamp(c.x, b.min.x, b.max.x), Mathf.Clamp(c.y, b.min.y, b.max.y));
             return Vector2.Distance(c, closest) <= Radius;

@@ -1,7 +1,8 @@
 // Stand-in for Unity's cameras, renderers, effects, animation and audio (not Unity itself; nothing
 // is drawn or heard). Orthographic cameras really map screen points to the world and give frustum
 // planes; renderers have bounds from their transform (a 1x1 unit sprite); Animator, AudioSource,
-// LineRenderer and ParticleSystem keep what they are told so it can be read back.
+// LineRenderer and ParticleSystem keep what they are told so it can be read back; an Animator trigger
+// also sends the animation events of the clip it starts.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -125,14 +126,49 @@ namespace UnityEngine
         public float intensity = 1f;
     }
 
+    /// <summary>An animation event: `time` seconds into the clip that `trigger` starts, the object gets the
+    /// message functionName (the clip's events in the controller asset, which the host fills in).</summary>
+    [System.Serializable]
+    public class AnimationEvent
+    {
+        public string trigger;
+        public float time;
+        public string functionName;
+    }
+
     public class Animator : Behaviour
     {
         public float speed = 1f;
         public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public readonly List<string> triggers = new List<string>();
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+        readonly List<(float due, string function)> pending = new List<(float, string)>();
+        static readonly List<Animator> playing = new List<Animator>();
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out var v) ? v : 0f; }
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            // The trigger starts its clip; events of the clip it leaves that are still to come do not fire.
+            pending.Clear();
+            foreach (var e in events) if (e.trigger == name && speed > 0f) pending.Add((Time.time + e.time / speed, e.functionName));
+            if (pending.Count > 0 && !playing.Contains(this)) playing.Add(this);
+        }
+
+        /// <summary>Each frame after Update: sends the animation events that are due (not while disabled).</summary>
+        internal static void RunEvents()
+        {
+            foreach (var a in playing.ToArray())
+            {
+                if (!a || !a.enabled || !a.gameObject.activeInHierarchy) { if (!a) playing.Remove(a); continue; }
+                foreach (var e in a.pending.Where(p => p.due <= Time.time + 1e-4f).ToList())
+                {
+                    a.pending.Remove(e);
+                    a.gameObject.SendMessage(e.function);
+                }
+                if (a.pending.Count == 0) playing.Remove(a);
+            }
+        }
     }
 
     public class AudioClip : Object
