@@ -91,7 +91,7 @@ public static class LevelScene
         gun._bendyLazer = Make.Prefab("BendyLazer", null, typeof(LineRenderer), typeof(BendyLazer));
         Make.Obj("LaserFiringEmit", gun._bendyLazer.transform, null, typeof(ParticleSystem));
         gun._bendyLazer.GetComponent<BendyLazer>().invisibleBendyPlayerBullet = Shot("BendyLazerBullet").gameObject;
-        gun.nuke = Make.Add<Nuke>(Make.Prefab("Nuke", null, typeof(SpriteRenderer)), n => n.nukeExplosion = Effect("NukeExplosion", 2f)).gameObject;
+        gun.nuke = Make.Add<Nuke>(Make.Prefab("Nuke", null, typeof(SpriteRenderer)), n => n.nukeExplosion = Pickups.Flare(Effect("NukeExplosion", 2f))).gameObject;
         gun.sideGunObject = Make.Prefab("SideGun", null, typeof(SpriteRenderer));
         gun.warmUpObject = Effect("SideGunWarmUp", 1f);
     }
@@ -103,7 +103,7 @@ public static class LevelScene
     }
 
     /// <summary>A one-off particle effect that destroys itself when it has played.</summary>
-    static GameObject Effect(string name, float duration)
+    public static GameObject Effect(string name, float duration)
     {
         var g = Make.Prefab(name, null, typeof(ParticleSystem), typeof(PPFXAutodestruct));
         var particles = g.GetComponent<ParticleSystem>();

@@ -336,7 +336,9 @@ public class LevelTests
         GameManager.Instance.deathCount = 3;
         GameManager.Instance.playerSpawnPoint = "PlayerSpawnPoint_02";
         Do("seed 1", "scene Scene08");
-        Assert.True(WaitFor(() => GameManager.Instance.gameCompleted, 80));
+        // Past the last boss (EnemyTests goes through it): the camera's trigger reaches the end.
+        CameraMove.MoveToPosition(new Vector3(135f, 0f, -10f));
+        Assert.True(WaitFor(() => GameManager.Instance.gameCompleted, 20));
         int score = Helper.GetSavedData().Score;
         Manager.score += 500;
         Manager.SaveCoinsAndScore();

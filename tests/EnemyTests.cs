@@ -1,0 +1,234 @@
+// Enemies and bosses along the levels as play builds them (J10, J11) and the hit rules they rest
+// on (J12): hits count once the starting phase is over, parts pass them to their parent, and enemy
+// shots can be shot down unless they are unshootable.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class EnemyTests
+{
+    static string Do(params string[] commands) { return TestGame.Do(commands); }
+    static CameraMove CameraMove { get { return Camera.main.GetComponent<CameraMove>(); } }
+    static float CameraX { get { return Camera.main.transform.position.x; } }
+    static Transform Player { get { return GameObject.FindWithTag("Player").transform; } }
+    static Gun Gun { get { return Player.GetComponentInChildren<Gun>(); } }
+    static IEnumerable<string> Shots { get { return GameObject.FindGameObjectsWithTag("EnemyBullet").Select(g => g.name); } }
+    static T Find<T>(string name) where T : Component { var g = GameObject.Find(name); return g ? g.GetComponent<T>() : null; }
+
+    /// <summary>Runs the game a tenth of a second at a time until the condition holds (false after the time).</summary>
+    static bool WaitFor(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            if (condition()) return true;
+            Do("wait 0.1");
+        }
+        return condition();
+    }
+
+    /// <summary>A level from the menu, seeded, once scrolling has started (no instructions); the ship
+    /// cannot be hit when shielded and fires only when asked, so the enemies can be watched.</summary>
+    static void Play(int scene, bool fire = false, bool shielded = true)
+    {
+        TestGame.Fresh();
+        GameManager.Instance.deathCount = 3;
+        Do("seed 1", string.Format("press Scene{0:00}", scene), "wait 5.1");
+        Gun.shoot = fire;
+        foreach (var c in Player.GetComponents<Collider2D>()) c.enabled = !shielded;
+    }
+
+    /// <summary>Play, with the camera moved to just before the first wave that spawns `kind`.</summary>
+    static void Reach(int scene, string kind, bool shielded = true)
+    {
+        Play(scene, false, shielded);
+        CameraMove.MoveToPosition(new Vector3(GameObject.Find("SpawnNotifier_" + kind).transform.position.x - 10f, 0f, -10f));
+    }
+
+    static void NoErrors() { Assert.Empty(TestGame.Log.Where(l => l.StartsWith("Error"))); }
+
+    [Fact]
+    public void J10_Scene02sShootersComeInMoveAndFire()
+    {
+        Play(2);
+        // The wave at x = 25 is reached when the camera is at 25 - 9.25, 20.25 s from the start.
+        Do("wait 15.5");
+        Assert.Contains("LerpShootOneDir(Clone)", Do("count Enemy"));
+        string at = Do("where LerpShootOneDir(Clone)");
+        Do("wait 0.5");
+        Assert.NotEqual(at, Do("where LerpShootOneDir(Clone)"));
+        Do("wait 1.5");
+        Assert.Contains("LerpShootOneDir(Clone), LerpShootOneDir(Clone)", Do("count Enemy"));
+        Assert.Contains("Rocket(Clone)", Do("count EnemyBullet"));
+    }
+
+    [Fact]
+    public void J11_TheWarBotHoldsTheCameraUntilANukeDestroysItThenTheGameIsCompleted()
+    {
+        Reach(8, "BossWarBot");
+        Assert.True(WaitFor(() => !CameraMove.moveCamera, 10));
+        string camera = Do("where Main Camera");
+        // Its sniper rifle fires a big bullet from its animation; turrets and an unseen gunner join in.
+        Assert.True(WaitFor(() => Shots.Contains("BigBullet(Clone)"), 15));
+        Assert.Equal(camera, Do("where Main Camera"));
+        Assert.Contains("Turret(Clone), Turret(Clone)", Do("count Enemy"));
+        Assert.NotNull(GameObject.Find("GhostShooter(Clone)"));
+
+        // A nuke hits twice for 650 in Scene08.
+        Find<EnemyBase>("BossWarBot(Clone)").HP = 1300;
+        Gun.shoot = true;
+        Do("press NukeButton", "wait 2.5");
+        Assert.Null(GameObject.Find("BossWarBot(Clone)"));
+        Assert.Null(GameObject.Find("GhostShooter(Clone)"));
+        Assert.DoesNotContain("Turret", Do("count Enemy"));
+        Assert.NotEqual(camera, Do("where Main Camera"));
+        Assert.True(WaitFor(() => GameManager.Instance.gameCompleted, 30));
+        Assert.True(WaitFor(() => GameObject.Find("StatsContinue"), 12));
+        NoErrors();
+    }
+
+    /// <summary>Each enemy kind comes in where its wave is, moves and attacks (`sign` appears: its shot
+    /// or beam); some leave something behind when they die.</summary>
+    [Theory]
+    [InlineData(1, "Asteroid", null, null, null)]
+    [InlineData(1, "LerpZOneDir", null, null, null)]
+    [InlineData(1, "Invader", null, null, null)]
+    [InlineData(2, "LerpOscillating", null, "EnemyBullet(Clone)", null)]
+    [InlineData(2, "OneDirCirculate", null, "EnemyBullet(Clone)", null)]
+    [InlineData(2, "SSpline", null, "EnemyBullet(Clone)", null)]
+    [InlineData(2, "Snake", "SnakePart", "Grenade(Clone)", null)]
+    [InlineData(3, "LerpJagOneDir", null, "EnemyBullet(Clone)", null)]
+    [InlineData(3, "LerpJagSpawnLil", null, "EnemyBullet(Clone)", "Lil(Clone)")]
+    [InlineData(3, "OscillatingBalls", "Ball", "EnemyBullet(Clone)", null)]
+    [InlineData(3, "Volcano", null, "LavaBall(Clone)", null)]
+    [InlineData(4, "LerpEOneDir", null, "EnemyBullet(Clone)", null)]
+    [InlineData(4, "SplinedSnake1", "SnakeBody(Clone)", "EnemyBullet(Clone)", null)]
+    [InlineData(4, "CirculatingOrb", "Orb(Clone)", "BigBullet(Clone)", "ExplosionLarge(Clone)")]
+    [InlineData(5, "Droner", null, "BigBullet(Clone)", null)]
+    [InlineData(5, "TripleCirculating", "Drone(Clone)", "DivingMissile(Clone)", null)]
+    [InlineData(5, "SplinedSnake2", null, "EnemyBullet(Clone)", null)]
+    [InlineData(6, "BeamDroid", null, "EnergyBeam(Clone)", null)]
+    public void EachKindComesInMovesAndAttacks(int scene, string kind, string mover, string sign, string remains)
+    {
+        Reach(scene, kind);
+        EnemyBase enemy = null;
+        Assert.True(WaitFor(() => (enemy = Find<EnemyBase>(kind + "(Clone)")) != null, 3));
+        Transform moving = null;
+        Assert.True(WaitFor(() => (moving = Find<Transform>(mover ?? kind + "(Clone)")) != null, 3));
+        Vector3 at = moving.position;
+        Assert.True(WaitFor(() => moving.position != at, 4));
+        if (sign != null) Assert.True(WaitFor(() => GameObject.Find(sign), 12));
+        if (kind == "BeamDroid") Assert.NotNull(enemy.GetComponentInChildren<BulletFire>());
+        if (remains != null)
+        {
+            enemy.HP = 0;
+            Assert.True(WaitFor(() => GameObject.Find(remains), 1));
+        }
+        NoErrors();
+    }
+
+    /// <summary>Each boss comes in, stops the camera while it lives, attacks with each of `shots` and lets
+    /// the camera go when it dies; its helpers (turrets, an unseen gunner, a glow) go with it.</summary>
+    [Theory]
+    [InlineData(1, "BossFighter2", "EnemyBullet FighterLaser", "BossGlow")]
+    [InlineData(2, "BossTortoise", "EnemyBullet BigBullet", null)]
+    [InlineData(3, "BossDragonHead", "EnemyBullet Grenade", "Turret")]
+    [InlineData(4, "BossHoverScout", "EnemyBullet EnemyMissile", "GhostShooter")]
+    [InlineData(5, "BossDroner", "EnemyBullet BigBullet", null)]
+    [InlineData(5, "BossRhino", "EnemyBullet", "BossGlow")]
+    [InlineData(6, "BossSnake", "EnemyBullet", null)]
+    [InlineData(6, "BossFighter4", "EnemyBullet FighterLaser", "GhostShooter")]
+    [InlineData(7, "BossShip02", "EnemyBullet EnergyBeam", "GhostShooter")]
+    [InlineData(8, "BossTortoisePlus", "EnemyBullet BigBullet", null)]
+    public void BossesHoldTheCameraWhileTheyLiveAndAttack(int scene, string boss, string shots, string helper)
+    {
+        Reach(scene, boss);
+        Assert.True(WaitFor(() => !CameraMove.moveCamera, 10));
+        float x = CameraX;
+        var seen = new HashSet<string>();
+        var expected = shots.Split(' ').Select(s => s + "(Clone)").ToArray();
+        Assert.True(WaitFor(() => { seen.UnionWith(Shots); return expected.All(seen.Contains); }, 30), string.Join(",", seen));
+        Assert.Equal(x, CameraX);
+        if (helper != null) Assert.NotNull(GameObject.Find(helper + "(Clone)"));
+
+        Find<EnemyBase>(boss + "(Clone)").HP = 0;
+        Assert.True(WaitFor(() => CameraX > x, 5));
+        Assert.Null(GameObject.Find(boss + "(Clone)"));
+        if (helper != null) Assert.Null(GameObject.Find(helper + "(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AHammerBotWalksUpToTheShipSpotsItAndStrikes()
+    {
+        Reach(5, "WarBotHammer", false);
+        Assert.True(WaitFor(() => Find<EnemyWarBotHammer>("WarBotHammer(Clone)"), 3));
+        var bot = Find<EnemyWarBotHammer>("WarBotHammer(Clone)");
+        var ship = Player.GetComponent<ShipController2D>();
+        Assert.True(WaitFor(() => bot.GetComponent<Animator>().triggers.Contains("Attack"), 15));
+        Assert.InRange(Vector2.Distance(bot.transform.position, Player.position), 0f, 2.8f);
+        Assert.False(CameraMove.moveCamera);
+        Assert.True(WaitFor(() => ship.dead, 6));
+    }
+
+    /// <summary>A shot of the player's gun at the target, caught by the next physics step.</summary>
+    static GameObject Hit(Component target, GameObject shot = null)
+    {
+        var g = (GameObject)UnityEngine.Object.Instantiate(shot ?? Gun._bullet.gameObject, target.transform.position, Quaternion.identity);
+        Engine.Step();
+        return g;
+    }
+
+    /// <summary>Hits on an enemy (or on a part: the parent loses the HP) count only after the starting
+    /// phase where it is protected.</summary>
+    [Theory]
+    [InlineData(1, "LerpZOneDir", "LerpZOneDir(Clone)", true)]
+    [InlineData(3, "BossDragonHead", "BossDragonHead(Clone)", true)]
+    [InlineData(2, "Snake", "SnakePart", true)]
+    [InlineData(4, "CirculatingOrb", "Orb(Clone)", true)]
+    [InlineData(5, "TripleCirculating", "Drone(Clone)", true)]
+    [InlineData(3, "OscillatingBalls", "Ball", false)]
+    [InlineData(4, "SplinedSnake1", "SnakeBody(Clone)", false)]
+    [InlineData(6, "BossSnake", "BossSnakeBody(Clone)", false)]
+    public void HitsCountAfterTheStartingPhaseAndPartsPassThemToTheirParent(int scene, string kind, string target, bool protectedAtFirst)
+    {
+        Reach(scene, kind);
+        EnemyBase part = null;
+        Assert.True(WaitFor(() => (part = Find<EnemyBase>(target)) != null, 3));
+        var parent = Find<EnemyBase>(kind + "(Clone)");
+        int hp = parent.HP, partHp = part.HP;
+        Hit(part);
+        Assert.Equal(protectedAtFirst ? hp : hp - Gun.bulletPower, parent.HP);
+        // Later, where only the part is hit.
+        Do("wait 5");
+        Assert.True(WaitFor(() => part == parent || !parent.GetComponent<Collider2D>() || Vector2.Distance(part.transform.position, parent.transform.position) > 1f, 5));
+        hp = parent.HP;
+        Hit(part);
+        Assert.Equal(hp - Gun.bulletPower, parent.HP);
+        if (part != parent) Assert.Equal(partHp, part.HP);
+    }
+
+    /// <summary>A shootable enemy shot loses the gun's power per bullet (with a damage sprite) or the
+    /// missile's, and explodes at zero; an unshootable one lets the player's shot through.</summary>
+    [Theory]
+    [InlineData("BigBullet", 60, false, 50, "DamageSmall(Clone)")]
+    [InlineData("BigBullet", 60, true, 10, "ExplosionBlueSmall(Clone)")]
+    [InlineData("BigBullet", 10, false, 0, "ExplosionSmall(Clone)")]
+    [InlineData("LavaBall", 1, false, 1, null)]
+    public void EnemyShotsCanBeShotDownUnlessUnshootable(string prefab, int startHp, bool missile, int hp, string sign)
+    {
+        Play(1);
+        var shot = ((GameObject)UnityEngine.Object.Instantiate(Enemies.Get(prefab), Player.position + new Vector3(6f, 2f, 0f), Quaternion.identity)).GetComponent<EnemyBullet>();
+        shot.HP = startHp;
+        var body = shot.GetComponent<Rigidbody2D>();
+        body.gravityScale = 0f;
+        body.velocity = new Vector2(-2f, 0f);
+        Do("wait 1");
+        var hit = Hit(shot, missile ? Gun.homingMissile : null);
+        Assert.Equal(hp, shot.HP);
+        Assert.Equal(hp > 0, (bool)shot);
+        Assert.Equal(prefab == "LavaBall", (bool)hit);
+        if (sign != null) Assert.True(WaitFor(() => GameObject.Find(sign), 0.5f));
+    }
+}
