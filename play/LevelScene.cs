@@ -50,7 +50,7 @@ public static class LevelScene
             float reach = Mathf.Min(10.5f / Mathf.Max(Mathf.Abs(dir.x), 1e-3f), 6.5f / Mathf.Max(Mathf.Abs(dir.y), 1e-3f));
             Make.Obj(((SpawnPoint)i).ToString(), camera, null, typeof(Spawner)).transform.localPosition = new Vector3(dir.x * reach, dir.y * reach, 10f);
         }
-        Make.Obj("SpaceCamera", null, null, typeof(Camera));
+        Make.Obj("SpaceCamera", null, null, typeof(Camera), typeof(SpaceSceneCamera));
         return camera;
     }
 
@@ -89,7 +89,8 @@ public static class LevelScene
         gun.homingMissile = Enemies.Body(Make.Prefab("HomingMissile", "Missile"), 0.3f, true, typeof(HomingMissile));
         Make.Obj("MissileTrail", gun.homingMissile.transform, null, typeof(ParticleSystem));
         gun._bendyLazer = Make.Prefab("BendyLazer", null, typeof(LineRenderer), typeof(BendyLazer));
-        Make.Obj("LaserFiringEmit", gun._bendyLazer.transform, null, typeof(ParticleSystem));
+        Make.Add<SortingLayerSetter>(gun._bendyLazer, s => s.layerType = SortingLayerSetter.LayerType.LineRenderr);
+        Make.Obj("LaserFiringEmit", gun._bendyLazer.transform, null, typeof(ParticleSystem), typeof(SetToZero));
         gun._bendyLazer.GetComponent<BendyLazer>().invisibleBendyPlayerBullet = Shot("BendyLazerBullet").gameObject;
         gun.nuke = Make.Add<Nuke>(Make.Prefab("Nuke", null, typeof(SpriteRenderer)), n => n.nukeExplosion = Pickups.Flare(Effect("NukeExplosion", 2f))).gameObject;
         gun.sideGunObject = Make.Prefab("SideGun", null, typeof(SpriteRenderer));
