@@ -6,27 +6,14 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class EnemyTests
 {
-    static string Do(params string[] commands) { return TestGame.Do(commands); }
     static CameraMove CameraMove { get { return Camera.main.GetComponent<CameraMove>(); } }
-    static float CameraX { get { return Camera.main.transform.position.x; } }
-    static Transform Player { get { return GameObject.FindWithTag("Player").transform; } }
     static Gun Gun { get { return Player.GetComponentInChildren<Gun>(); } }
     static IEnumerable<string> Shots { get { return GameObject.FindGameObjectsWithTag("EnemyBullet").Select(g => g.name); } }
     static T Find<T>(string name) where T : Component { var g = GameObject.Find(name); return g ? g.GetComponent<T>() : null; }
-
-    /// <summary>Runs the game a tenth of a second at a time until the condition holds (false after the time).</summary>
-    static bool WaitFor(Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            if (condition()) return true;
-            Do("wait 0.1");
-        }
-        return condition();
-    }
 
     /// <summary>A level from the menu, seeded, once scrolling has started (no instructions); the ship
     /// cannot be hit when shielded and fires only when asked, so the enemies can be watched.</summary>

@@ -5,31 +5,14 @@ using System.Linq;
 using Shooter;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class LevelTests
 {
-    static string Do(params string[] commands) { return TestGame.Do(commands); }
-    static string Text(string name) { return Do("text " + name); }
-    static int Count(string tag) { return GameObject.FindGameObjectsWithTag(tag).Length; }
-    static LevelManager Manager { get { return UnityEngine.Object.FindObjectsOfType<LevelManager>().Single(); } }
-    static Transform Player { get { return GameObject.FindWithTag("Player").transform; } }
-    static ShipController2D Ship { get { return Player.GetComponent<ShipController2D>(); } }
-    static float CameraX { get { return Camera.main.transform.position.x; } }
     static CameraMove CameraMove { get { return Camera.main.GetComponent<CameraMove>(); } }
+    static ShipController2D Ship { get { return Player.GetComponent<ShipController2D>(); } }
     static int Ads(string zone = "") { return TestGame.Log.Count(l => l.StartsWith("Ad shown: " + zone)); }
-    static void Post(string name, object data = null) { NotificationCenter.DefaultCenter().PostNotification(Manager, name, data); }
     static void Near(float expected, float actual, float tolerance = 0.2f) { Assert.InRange(actual, expected - tolerance, expected + tolerance); }
-
-    /// <summary>Runs the game a tenth of a second at a time until the condition holds (false after the time).</summary>
-    static bool WaitFor(Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            if (condition()) return true;
-            Do("wait 0.1");
-        }
-        return condition();
-    }
 
     /// <summary>A level from the menu, seeded. With skipIntro the player has died three times, so there
     /// are no instructions: the ship flies in at 3.5 s, scrolling and shooting start at 5 s

@@ -2,10 +2,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class MenuTests
 {
-    static string Text(string name) { return TestGame.Do("text " + name); }
     static bool Shown(string name) { return GameObject.Find(name) != null; }
     static int Logged(string start) { return TestGame.Log.Count(l => l.StartsWith(start)); }
 

@@ -5,29 +5,13 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class PickupTests
 {
-    static string Do(params string[] commands) { return TestGame.Do(commands); }
-    static string Text(string name) { return Do("text " + name); }
-    static int Count(string tag) { return GameObject.FindGameObjectsWithTag(tag).Length; }
     static T[] All<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectsOfType<T>(); }
-    static LevelManager Manager { get { return All<LevelManager>().Single(); } }
-    static Transform Player { get { return GameObject.FindWithTag("Player").transform; } }
-    static float CameraX { get { return Camera.main.transform.position.x; } }
     static bool Shown(string name) { return GameObject.Find(name) != null; }
-    static void Post(string name, object data = null) { NotificationCenter.DefaultCenter().PostNotification(Manager, name, data); }
     static string[] Shots() { return GameObject.FindGameObjectsWithTag("Bullet").Select(b => b.name.Replace("(Clone)", "")).Distinct().ToArray(); }
-
-    static bool WaitFor(Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds; t += 0.1f)
-        {
-            if (condition()) return true;
-            Do("wait 0.1");
-        }
-        return condition();
-    }
 
     /// <summary>A level from the menu, seeded, without the instructions: scrolling and shooting start at
     /// 5 s, the camera is then at x = t - 5 and its trigger reaches an entry at x when t = x - 4.</summary>

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -53,4 +54,22 @@ public static class TestGame
     }
 
     public static SavedData Saved { get { return GameManager.Instance.savedData; } }
+
+    public static string Text(string name) { return Do("text " + name); }
+    public static int Count(string tag) { return GameObject.FindGameObjectsWithTag(tag).Length; }
+    public static LevelManager Manager { get { return UnityEngine.Object.FindObjectsOfType<LevelManager>().Single(); } }
+    public static Transform Player { get { return GameObject.FindWithTag("Player").transform; } }
+    public static float CameraX { get { return Camera.main.transform.position.x; } }
+    public static void Post(string name, object data = null) { NotificationCenter.DefaultCenter().PostNotification(Manager, name, data); }
+
+    /// <summary>Runs the game a tenth of a second at a time until the condition holds (false after the time).</summary>
+    public static bool WaitFor(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.1f)
+        {
+            if (condition()) return true;
+            Do("wait 0.1");
+        }
+        return condition();
+    }
 }
