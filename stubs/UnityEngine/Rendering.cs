@@ -13,7 +13,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public float nearClipPlane = 0.3f, farClipPlane = 1000f;
         public Rect rect = new Rect(0, 0, 1, 1);
         public float depth;

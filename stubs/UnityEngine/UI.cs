@@ -11,7 +11,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (var call in listeners.ToArray()) call(); }
     }
 }
@@ -35,7 +34,6 @@ namespace UnityEngine.UI
     public class Button : Behaviour
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
-        public bool interactable = true;
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 }
