@@ -3,7 +3,6 @@
  * starting alphas are stored in childrenMaxAlpha: the renderers first, then (from imageStartIndex)
  * the canvas groups, or the images where there is no canvas group.
  */
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,9 +25,6 @@ namespace TransitionalObjects
         private int direction;          // 1 playing in, -1 playing out, 0 still
         private bool fadedOut;
         private bool deactivateWhenFadedOut;
-
-        public bool IsFadingOut { get { return direction < 0; } }
-        public bool IsFadedOut { get { return fadedOut; } }
 
         void Awake()
         {
@@ -77,11 +73,6 @@ namespace TransitionalObjects
                 }
             }
             direction = 1;
-        }
-
-        public void TriggerFadeOut()
-        {
-            TriggerFadeOut(false);
         }
 
         public void TriggerFadeOut(bool deactivateWhenDone)
@@ -141,29 +132,12 @@ namespace TransitionalObjects
                 childrenMaxAlpha[index++] = group.alpha;
             }
 
-            alphaTransition = Own(alphaTransition);
-            colourTransition = Own(colourTransition);
-            scalingTransition = Own(scalingTransition);
-
             foreach (BaseTransition transition in Transitions())
             {
+                transition.parent = this;
                 transition.Initialise();
             }
             fadedOut = alphaTransition != null && alphaTransition.startFaded;
-        }
-
-        // A transition that belongs to another object (a shared copy) is cloned first.
-        private T Own<T>(T transition) where T : BaseTransition
-        {
-            if (transition == null) return null;
-            if (transition.parent != null && transition.parent != this)
-            {
-                T copy = (T)Activator.CreateInstance(typeof(T));
-                copy.Clone(transition);
-                transition = copy;
-            }
-            transition.parent = this;
-            return transition;
         }
 
         private IEnumerable<BaseTransition> Transitions()
