@@ -23,11 +23,12 @@ public static class Host
         Frame();
     }
 
-    /// <summary>Runs one frame, and one more when a scene loaded in it, so every object has started.</summary>
-    static void Frame()
+    /// <summary>Runs the game for that long (one frame by default), and one frame more when a scene
+    /// loaded meanwhile, so every object has started.</summary>
+    static void Frame(float seconds = 0.02f)
     {
         int loads = Engine.Loads;
-        Engine.Step();
+        Engine.Run(seconds);
         if (Engine.Loads != loads) Engine.Step();
     }
 
@@ -58,9 +59,7 @@ public static class Host
                 Frame();
                 return "";
             case "wait":
-                int loads = Engine.Loads;
-                Engine.Run(F(arg));
-                if (Engine.Loads != loads) Engine.Step();
+                Frame(F(arg));
                 return "";
             case "pointer":
                 if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(null);

@@ -28,7 +28,7 @@ namespace UnityEngine
         public static bool QuitRequested;
         /// <summary>How many scenes have loaded, so the host can tell that a load happened.</summary>
         public static int Loads;
-        public static float Now;
+        public static float Now { get { return (float)clock; } }
         // The clock is summed in double, as Unity keeps it, so late in a level a wait still ends on its frame.
         static double clock;
 
@@ -59,7 +59,6 @@ namespace UnityEngine
             scenes.Clear();
             pendingScene = null;
             QuitRequested = false;
-            Now = 0;
             clock = 0;
             Time.timeScale = 1f;
             Input.Release();
@@ -88,7 +87,6 @@ namespace UnityEngine
             foreach (var b in Active()) Call(b, "LateUpdate", null, false);
             Input.EndFrame();
             clock += Time.fixedDeltaTime * Time.timeScale;
-            Now = (float)clock;
             foreach (var d in destroys.Where(d => d.due <= Now + 1e-4f).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
             if (pendingScene != null) LoadNow();
         }
