@@ -135,6 +135,9 @@ namespace UnityEngine
 
         internal static void Register(GameObject g) { Live.Add(g); }
 
+        /// <summary>The components of type T on active objects, as a list taken now.</summary>
+        internal static List<T> Components<T>() { return Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList(); }
+
         internal static void KeepOnLoad(Object obj)
         {
             var g = obj as GameObject ?? ((Component)obj).gameObject;

@@ -109,14 +109,9 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-        static IEnumerable<T> Live<T>() where T : Component
-        {
-            return Engine.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-        }
-
         internal static void Step(float dt)
         {
-            foreach (var rb in Live<Rigidbody2D>())
+            foreach (var rb in Engine.Components<Rigidbody2D>())
             {
                 if (rb.isKinematic) { rb.transform.position += (Vector3)(rb.velocity * dt); continue; }
                 rb.velocity += gravity * rb.gravityScale * dt;
@@ -125,7 +120,7 @@ namespace UnityEngine
             }
 
             // Sweep along x, then send a message for each pair that has just begun to overlap.
-            var colliders = Live<Collider2D>().Where(c => c.enabled).Select(c => (c, box: c.Box(), body: c.attachedRigidbody != null))
+            var colliders = Engine.Components<Collider2D>().Where(c => c.enabled).Select(c => (c, box: c.Box(), body: c.attachedRigidbody != null))
                 .OrderBy(e => e.box.min.x).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             var fresh = new List<(Collider2D, Collider2D)>();
@@ -161,7 +156,7 @@ namespace UnityEngine
         {
             RaycastHit2D best = new RaycastHit2D();
             float bestT = float.MaxValue;
-            foreach (var c in Live<Collider2D>())
+            foreach (var c in Engine.Components<Collider2D>())
             {
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 if (Physics.SegmentBox(start, end, c.Box(), out float t) && t < bestT)
@@ -234,12 +229,12 @@ namespace UnityEngine
 
         static IEnumerable<Collider> Colliders()
         {
-            return Engine.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+            return Engine.Components<Collider>().Where(c => c.enabled).ToList();
         }
 
         internal static void Step(float dt)
         {
-            foreach (var rb in Engine.Live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (var rb in Engine.Components<Rigidbody>())
             {
                 if (rb.isKinematic) continue;
                 if (rb.useGravity) rb.velocity += gravity * dt;
