@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -19,6 +20,8 @@ public static class Host
             int n = i;
             Engine.RegisterScene(string.Format("Scene{0:00}", n), () => LevelScene.Build(n));
         }
+        // Stands for Unity's start-up initialisation of its built-in ads (enabled in the project's settings).
+        Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", false);
         Application.LoadLevel("MenuScene");
         Frame();
     }

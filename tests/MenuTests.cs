@@ -128,6 +128,7 @@ public class MenuTests
     public void J5_WatchingAnAdAddsCoinsToTheSavedDataAndTheLabel()
     {
         TestGame.Fresh(s => s.CoinsCount = 50);
+        TestGame.Restart();
         TestGame.Do("press StoreButton", "press WatchAd");
         Assert.Equal(1, Logged("Ad shown: rewardedVideoZone"));
         Assert.Equal(150, Helper.GetSavedData().CoinsCount);

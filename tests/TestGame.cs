@@ -42,6 +42,7 @@ public static class TestGame
         typeof(GameManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Gun.sideGunOn = Gun.shoot = false;
         InAppPurchases.acceptPress = true;
+        typeof(UnityEngine.Advertisements.Advertisement).GetProperty("isInitialized").SetValue(null, false);
         Application.platform = RuntimePlatform.LinuxPlayer;
     }
 
