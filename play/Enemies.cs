@@ -62,7 +62,7 @@ public static class Enemies
         } },
         { "LerpEOneDir", () =>
         {
-            var e = Enemy<EnemyLerpEOneDir>("LerpEOneDir", o => { o.speed = 3f; o.initialLerpX = -4f; o.HP = 300; MiniBoss(o); }, 1.2f);
+            var e = Enemy<EnemyLerpEOneDir>("LerpEOneDir", o => { o.speed = 3f; o.initialLerpX = -4f; o.HP = 300; o.suppressHPDuringInitialLerp = true; MiniBoss(o); }, 1.2f);
             Gun<ShootBullets>(e, "EnemyBullet", BulletPattern.SingleShot, ShootDirection.TowardsPlayer, 0.5f, 0f);
             Gun<ShootBullets2>(e, "EnemyBullet", BulletPattern.Triple, ShootDirection.LaunchDirection, 0.5f, 0f);
             return e.gameObject;
@@ -81,8 +81,9 @@ public static class Enemies
         } },
         { "OscillatingBalls", () =>
         {
-            // Only the balls take hits: the centre has no collider.
-            var e = Enemy<EnemyOscillatingBalls>("OscillatingBalls", o => { o.isParent = true; o.HP = 500; o.speed = 3f; o.initialLerpX = -4f; MiniBoss(o); }, solid: false);
+            // Only the balls take hits: the centre has no collider. The centre posts its hold on each step until
+            // it is in place, after its death check, so it takes its place on its first step, before any hit.
+            var e = Enemy<EnemyOscillatingBalls>("OscillatingBalls", o => { o.isParent = true; o.HP = 500; o.speed = 3f; o.initialLerpX = -4f; o.initialLerpSpeed = 50f; MiniBoss(o); }, solid: false);
             for (int i = 0; i < 4; i++) Enemy<EnemyOscillatingBalls>("Ball", b => { b.ballID = i; b.sinAmplitude = 1.5f; b.sinFrequency = 0.4f; }, 0.6f, e.transform, 0f, (i - 1.5f) * 1.2f);
             Gun<ShootBullets>(e, "EnemyBullet", BulletPattern.Circulating, ShootDirection.LaunchDirection, 0f, 0f, s => { s.numberOfBulletsToFire = 12; s.timeBetweenBullets = 0.05f; s.numberOfWaves = 1; });
             Gun<ShootBullets2>(e, "EnemyBullet", BulletPattern.Multiple, ShootDirection.TowardsPlayer, 0f, 0.5f);
@@ -135,7 +136,7 @@ public static class Enemies
         { "Droner", () =>
         {
             // It turns to face the ship: its barrels fire forward.
-            var e = Enemy<EnemyDroner>("Droner", o => { o.speed = 2f; o.initialLerpX = -4f; o.HP = 400; o.shootBigBullet = true; MiniBoss(o); }, 1.2f);
+            var e = Enemy<EnemyDroner>("Droner", o => { o.speed = 2f; o.initialLerpX = -4f; o.HP = 400; o.shootBigBullet = true; o.suppressHPDuringInitialLerp = true; MiniBoss(o); }, 1.2f);
             Gun<ShootBullets>(e, "EnemyBullet", BulletPattern.SingleShot, ShootDirection.Forward, 0.5f, 0.4f);
             Gun<ShootBullets2>(e, "EnemyBullet", BulletPattern.SingleShot, ShootDirection.Forward, 0.5f, -0.4f);
             Gun<ShootBullets3>(e, "EnemyBullet", BulletPattern.Circulating, ShootDirection.LaunchDirection, -0.5f, 0.4f, s => { s.numberOfBulletsToFire = 6; s.numberOfWaves = 1; });
@@ -145,7 +146,7 @@ public static class Enemies
         } },
         { "BeamDroid", () =>
         {
-            var e = Enemy<EnemyBeamDroid>("BeamDroid", o => { o.speed = 2f; o.initialLerpY = -2f; o.angle = -90f; o.secondAngle = 30f; o.rotateSpeed = 1f; o.HP = 300; o.turnOffAndOn = true; o.displayBulletFireCount = 1; MiniBoss(o); });
+            var e = Enemy<EnemyBeamDroid>("BeamDroid", o => { o.speed = 2f; o.initialLerpY = -2f; o.angle = -90f; o.secondAngle = 30f; o.rotateSpeed = 1f; o.HP = 300; o.turnOffAndOn = true; o.displayBulletFireCount = 1; o.suppressHPDuringInitialLerp = true; MiniBoss(o); });
             e.beam = Get("EnergyBeam"); e.warmUp = Get("LaserWarmup"); e.beamLaunchPosition = Point(e, "BeamLaunch", 0.5f, 0f);
             Make.Add<BulletFireDisplay>(e.gameObject, d => { d.bulletFire = Get("BulletFire"); d.bulletFireLocation = e.beamLaunchPosition; d.autoDestroyTime = 4f; d.locationChangeTime = 0.1f; d.xBoundDistance = d.yBoundDistance = 0.1f; });
             return e.gameObject;
