@@ -163,9 +163,9 @@ public static class Enemies
         { "SplinedSnake2", () => SplinedSnake<EnemySplinedSnake2>("SplinedSnake2") },
         { "GhostShooter", () =>
         {
-            // Unseen, it fires from two of the camera's spawn points until the boss dies.
+            // Unseen, it comes with the boss, waits 3 s and fires from two of the camera's spawn points until the boss dies.
             var g = Make.Prefab("GhostShooter");
-            Make.Add<EnemyGhostBulletShooter>(g, s => { s.shoot1ShootRate = 2.5f; s.shoot2InitialPause = 1.2f; s.shoot2ShootRate = 3f; s.stopDeathMessage = "Boss"; });
+            Make.Add<EnemyGhostBulletShooter>(g, s => { s.shoot1InitialPause = 3f; s.shoot1ShootRate = 2.5f; s.shoot2InitialPause = 4.2f; s.shoot2ShootRate = 3f; s.stopDeathMessage = "Boss"; });
             Action<ShootBullets> from(SpawnPoint point) => s => { s.bullet = Bullet(); s.bulletPattern = BulletPattern.SingleShot; s.shootDirection = ShootDirection.TowardsPlayer; s.bulletSpeed = 10f; s.bulletSpawnPointType = BulletSpawnPointType.AtCameraSpawnPoint; s.cameraSpawnPoint = point; };
             Make.Add<ShootBullets>(g, from(SpawnPoint.Point_NE));
             Make.Add<ShootBullets2>(g, from(SpawnPoint.Point_SE));
