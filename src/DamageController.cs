@@ -54,21 +54,22 @@ public class DamageController : MonoBehaviour
                 break;
         }
 
-        ProcessSpawnDamage();
+        ProcessSpawnDamage(damageObject, bounds);
         for (int i = 1; i < iterationTimes; i++)
         {
-            StartCoroutine("StartSpawnDamage");
+            StartCoroutine(StartSpawnDamage(damageObject, bounds));
         }
 
     }
 
-    private IEnumerator StartSpawnDamage()
+    // The sprite and bounds are passed on, as the next hit overwrites the fields before the wait ends.
+    private IEnumerator StartSpawnDamage(GameObject damageObject, Bounds bounds)
     {
         yield return new WaitForSeconds(Random.Range(0.01f, 0.35f));
-        ProcessSpawnDamage();
+        ProcessSpawnDamage(damageObject, bounds);
     }
 
-    private void ProcessSpawnDamage()
+    private void ProcessSpawnDamage(GameObject damageObject, Bounds bounds)
     {
         Quaternion spawnRotation = Quaternion.Euler(0f, 0f, Random.Range(0f, 360f));
         Instantiate(damageObject, new Vector3(Random.Range(bounds.min.x, bounds.max.x), Random.Range(bounds.min.y, bounds.max.y), 0), spawnRotation);

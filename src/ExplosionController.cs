@@ -79,7 +79,7 @@ public class ExplosionController : MonoBehaviour
                     noOfLarge = 1;
                     senderPosition = note.sender.transform.position;
                     bounds = note.sender.gameObject.GetComponent<Renderer>().bounds;
-                    StartCoroutine("RenderLargeExplosions");
+                    StartCoroutine(RenderLargeExplosions(noOfLarge, senderPosition, bounds));
                 }
                 break;
             #endregion
@@ -89,7 +89,7 @@ public class ExplosionController : MonoBehaviour
                     noOfLarge = 3;
                     senderPosition = note.sender.transform.position;
                     bounds = note.sender.gameObject.GetComponent<Renderer>().bounds;
-                    StartCoroutine("RenderLargeExplosions");
+                    StartCoroutine(RenderLargeExplosions(noOfLarge, senderPosition, bounds));
                 }
                 break;
             #endregion
@@ -166,7 +166,7 @@ public class ExplosionController : MonoBehaviour
                     noOfLarge = 8;
                     senderPosition = note.sender.transform.position;
                     bounds = note.sender.gameObject.GetComponent<Renderer>().bounds;
-                    StartCoroutine("RenderLargeExplosions");
+                    StartCoroutine(RenderLargeExplosions(noOfLarge, senderPosition, bounds));
                 }
                 break;
             #endregion
@@ -211,7 +211,8 @@ public class ExplosionController : MonoBehaviour
 
     }
 
-    private IEnumerator RenderLargeExplosions()
+    // Takes its own count, position and bounds, as the next large explosion overwrites the fields.
+    private IEnumerator RenderLargeExplosions(int noOfLarge, Vector2 senderPosition, Bounds bounds)
     {
         var count = 0;
         while (count <= (noOfLarge - 1))

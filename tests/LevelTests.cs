@@ -178,6 +178,32 @@ public class LevelTests
         Assert.Equal(1, Count("Coin") + Manager.coinsCount);
     }
 
+    /// <summary>Damage sprites and a boss's chain of large explosions stay on the object hit when
+    /// another is hit before their delayed parts come.</summary>
+    [Fact]
+    public void DamageSpritesAndLargeExplosionsStayOnTheObjectHit()
+    {
+        TestGame.Fresh();
+        Play("Scene01");
+        Do("wait 0.1");
+        var a = new GameObject("A", typeof(SpriteRenderer)).transform;
+        var b = new GameObject("B", typeof(SpriteRenderer)).transform;
+        a.position = new Vector3(-20f, 0f, 0f);
+        b.position = new Vector3(20f, 0f, 0f);
+        // Every damage sprite and large explosion seen, sampled more often than they last.
+        var seen = new System.Collections.Generic.HashSet<Component>();
+        Func<float, bool> look = t => WaitFor(() => { seen.UnionWith(UnityEngine.Object.FindObjectsOfType<Renderer>().Where(r => r.name.StartsWith("Damage"))); seen.UnionWith(UnityEngine.Object.FindObjectsOfType<ParticleSystem>().Where(p => p.name == "ExplosionLarge(Clone)")); return false; }, t);
+        Func<string, int, int> on = (name, side) => seen.Count(c => c.name == name && c.transform.position.x * side > 19f);
+
+        NotificationCenter.DefaultCenter().PostNotification(a, "SpawnDamage", "Medium|4");
+        NotificationCenter.DefaultCenter().PostNotification(b, "SpawnDamage", "Small|4");
+        NotificationCenter.DefaultCenter().PostNotification(a, "ProcessExplosion", "Boss");
+        look(0.6f);
+        NotificationCenter.DefaultCenter().PostNotification(b, "ProcessExplosion", "Large");
+        look(4f);
+        Assert.Equal(new[] { 4, 4, 8, 1 }, new[] { on("DamageMedium(Clone)", -1), on("DamageSmall(Clone)", 1), on("ExplosionLarge(Clone)", -1), on("ExplosionLarge(Clone)", 1) });
+    }
+
     [Theory]
     [InlineData("OneDirection", 1f, false, false)]
     [InlineData("OneDirection", 1f, true, true)]
