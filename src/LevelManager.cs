@@ -43,6 +43,7 @@ public class LevelManager : MonoBehaviour
     private GameObject nukeButton;
 
     private Gun gunScript;
+    private Coroutine bonusWeaponCountDown;
 
     /// <summary>
     /// Set once the level-complete steps run; stops a pending nuke re-enable from showing the
@@ -181,7 +182,9 @@ public class LevelManager : MonoBehaviour
 
         // The seconds value becomes the countdown length, and the coroutine restores the weapons
         // when it ends.
-        StartCoroutine( BonusWeaponDisplayCountDown( weaponTime ) );
+        // A new bonus replaces a running countdown, whose end would otherwise cut the new one short.
+        if ( bonusWeaponCountDown != null ) StopCoroutine( bonusWeaponCountDown );
+        bonusWeaponCountDown = StartCoroutine( BonusWeaponDisplayCountDown( weaponTime ) );
     }
 
     private IEnumerator BonusWeaponDisplayCountDown( float stepDuration ) 

@@ -116,6 +116,16 @@ public class PickupTests
         Assert.Equal(new[] { "", "" }, new[] { Text("TxtTopInfoLabelLeft"), Text("TxtTopInfoLabelRight") });
         Assert.Equal(15, Gun.bulletPower);
 
+        // A second bonus during the countdown starts it over: the first one's end does not cut it short.
+        Post("BonusWeaponCollected", "LAZER|10");
+        Do("wait 5");
+        Post("BonusWeaponCollected", "FIREBOLT|10");
+        Do("wait 5.1");
+        Assert.Equal(18, Gun.bulletPower);
+        Assert.InRange(int.Parse(Text("TxtTopInfoLabelRight")), 470, 500);
+        Do("wait 5");
+        Assert.Equal(15, Gun.bulletPower);
+
         // Completing the level stops the countdown: the labels clear and the bonus weapon stays.
         Post("BonusWeaponCollected", "LAZER|10");
         Do("wait 1");
@@ -141,6 +151,29 @@ public class PickupTests
         Assert.Equal(stillOn ? 2 : 0, All<SpriteRenderer>().Count(r => r.name == "SideGun(Clone)"));
         Assert.True(WaitFor(() => !All<SpawnBonusSideGunsCoin>().Any(), 35));
         Assert.Equal(pickup, All<BonusSideGunsCoin>().Any());
+    }
+
+    [Fact]
+    public void ASecondSideGunPickupReplacesTheFirstAndTheGunAfterADeathStartsWithout()
+    {
+        TestGame.Fresh();
+        Play("Scene01");
+        Do("wait 5.1");
+        Post("StartBonusSideGuns", "2|3");
+        Do("wait 2");
+        Post("StartBonusSideGuns", "2|3");
+        Do("wait 1.5");
+        Assert.True(Gun.sideGunOn);
+        Assert.Equal(2, All<SpriteRenderer>().Count(r => r.name == "SideGun(Clone)"));
+        Do("wait 2");
+        Assert.False(Gun.sideGunOn);
+
+        // A pickup in the step of the hit that kills the ship leaves the flag on for the reload.
+        Post("PlayerCollision", -1f);
+        Post("StartBonusSideGuns", "2|0");
+        Do("wait 10.5");
+        Assert.False(Gun.sideGunOn);
+        Assert.DoesNotContain(TestGame.Log, l => l.StartsWith("Error"));
     }
 
     [Fact]
