@@ -77,6 +77,8 @@ public class Gun : MonoBehaviour {
         SetInitialAngles();
         
         shoot = false;
+        // A new gun has no side guns yet, whatever a gun before a reload left on.
+        sideGunOn = false;
         StartCoroutine("Shoot");
 
         audioSource = GetComponent<AudioSource>();
@@ -213,6 +215,8 @@ public class Gun : MonoBehaviour {
             else if (_bendyLazerHot && !GameManager.Instance.savedData.BendyLaserHot)
             {
                 StopCoroutine("ActivateBendyLazer");
+                _bendyLazerHot = false;
+                Destroy(bendyLazerScript.gameObject);
             }
         }
     }
@@ -342,6 +346,10 @@ public class Gun : MonoBehaviour {
     {
         sideGunFrequency = int.Parse(note.data.ToString().Split('|')[0]);
         sideGunTime = int.Parse(note.data.ToString().Split('|')[1]);
+
+        // A new pickup while they are on replaces the side guns and their timer.
+        CancelInvoke("StopSideGuns");
+        if (sideGunOn) StopSideGuns();
 
         topWarmUpObject = Instantiate(warmUpObject, barrelTop.position, Quaternion.identity) as GameObject;
         topWarmUpObject.transform.SetParent(transform);
