@@ -1,5 +1,5 @@
 /*
- * Sways the object along its local x and/or y axis each frame by a sine of time. The amplitude and
+ * Sways the object along its local x and/or y axis, a sine of time away from where it started. The amplitude and
  * frequency are picked once at Start from the given min–max ranges.
  */
 using UnityEngine;
@@ -13,6 +13,7 @@ public class PPFXRandomPosition : MonoBehaviour
 	
 	float amp;
 	float turb;
+	float offset;	// the sway applied so far, so each frame moves only by its change
 	Transform target;
 	
 	void Start () 
@@ -24,14 +25,16 @@ public class PPFXRandomPosition : MonoBehaviour
 	
 	void Update () 
 	{
+		float step = Mathf.Sin(turb * Time.time) * amp - offset;
+		offset += step;
 		if(xAxis)
 		{
-			transform.Translate(Vector3.right * Mathf.Sin(turb * Time.time) * amp);
+			transform.Translate(Vector3.right * step);
 		}
 		
 		if(yAxis)
 		{
-			transform.Translate(Vector3.up * Mathf.Sin(turb *Time.time) * amp);	
+			transform.Translate(Vector3.up * step);	
 		}
 		
 		transform.LookAt(target.transform.position);

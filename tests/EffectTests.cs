@@ -192,7 +192,7 @@ public class EffectTests : SmallSceneTests
         Assert.True(Vector3.Distance(up, t.up) > 0.01f, "tilting again " + t.up);
     }
 
-    // PPFXRandomPosition sways along its chosen axis by sin(turbulence * time) * amplitude a frame.
+    // PPFXRandomPosition sways along its chosen axis to sin(turbulence * time) * amplitude from where it started.
     [Theory]
     [InlineData(true, false)]
     [InlineData(false, true)]
@@ -202,7 +202,7 @@ public class EffectTests : SmallSceneTests
         sway.amplitude = new Vector2(0.5f, 0.5f); sway.turbulence = new Vector2(3f, 3f);
         sway.xAxis = xAxis; sway.yAxis = yAxis;
         Engine.Run(0.5f);
-        float moved = Enumerable.Range(0, 25).Sum(i => Mathf.Sin(3f * 0.02f * i) * 0.5f);
+        float moved = Mathf.Sin(3f * 0.48f) * 0.5f;
         Near(new Vector3(xAxis ? moved : 0, yAxis ? moved : 0), sway.transform.position);
     }
 
