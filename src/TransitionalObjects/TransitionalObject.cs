@@ -111,7 +111,7 @@ namespace TransitionalObjects
             initialised = true;
 
             // A canvas group fades the images under it, so the images are taken only where there
-            // is none; AlphaTransition reads either kind's alphas from imageStartIndex.
+            // is none; AlphaTransition reads the images' alphas from imageStartIndex, then the groups'.
             affectedCanvasGroups = GetComponentsInChildren<CanvasGroup>(true);
             affectedImages = affectedCanvasGroups.Length > 0 ? new Image[0] : GetComponentsInChildren<Image>(true);
             affectedRenderers = GetComponentsInChildren<Renderer>(true);
