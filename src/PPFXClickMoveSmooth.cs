@@ -44,11 +44,12 @@ public class PPFXClickMoveSmooth : MonoBehaviour
 	
 		// With the default radius of 2, a click 1.5 units away sets dist to 1.5, so the loop never
 		// runs and anim is cleared at once.
+		// The velocity carries over from frame to frame, and a higher speed means a shorter smoothing time.
+		Vector3 velocity = Vector3.zero;
 		while (dist > radius)
 		{				
-			float step = speed * Time.deltaTime;
+			float step = 1f / speed;
 			
-			Vector3 velocity = Vector3.zero;
 			transform.position = Vector3.SmoothDamp(transform.position, _newPos, ref velocity, step);
 			dist = Vector3.Distance(transform.position, _newPos);
 			
