@@ -45,7 +45,7 @@ public class EnemyMissile : EnemyBullet {
 		  forceVector = new Vector2(-1, 0);
 		} else if (shootDirection == Shooter.ShootDirection.TowardsPlayer) {
       Vector2 adjustedPlayerPos = new Vector2(objPlayer.transform.position.x - 2f, objPlayer.transform.position.y);
-      rotationAngle = Helper.GetAngle(lerpLocation, adjustedPlayerPos);
+      rotationAngle = Helper.GetAngle(lerpLocation != Vector2.zero ? lerpLocation : (Vector2)transform.position, adjustedPlayerPos);
 		  forceVector = Helper.GetNormalizedForceVectorFromRotation(rotationAngle);
 		}
 	}

@@ -6,7 +6,7 @@ public class EnergyBeam : MonoBehaviour
 	public float initialAngle;
 	public float rotationAngle;
 	public float speed = 0.5f;
-	Quaternion targetRotation;
+	Quaternion targetRotation = Quaternion.identity;
 	public float autoDestroyTime;
 	public float damageToPlayerOnCollide = 50.0f;
 	public bool absorbBullets = true;

@@ -124,6 +124,7 @@ public class ShootBullets : MonoBehaviour
 			forceVector = Helper.GetForceVectorFromRotation( rotation );
 		}
 		else if ( shootDirection == Shooter.ShootDirection.AtAngle ) {
+			rotation = angle;
 			if ( randomOffset > 0 ) {
 				rotation = angle + UnityEngine.Random.Range(-randomOffset, randomOffset);
 			}
@@ -345,6 +346,12 @@ public class ShootBullets : MonoBehaviour
 				}
 				else if ( shootDirection == Shooter.ShootDirection.TowardsPlayer ) {
 					rotation = Helper.GetAngle( bulletLaunchPoint.transform.position, objPlayer.transform.position );
+				}
+				else if ( shootDirection == Shooter.ShootDirection.AtAngle ) {
+					rotation = angle;
+				}
+				else {
+					rotation = transform.eulerAngles.z;
 				}
 				
 				if ( facingRight ) {

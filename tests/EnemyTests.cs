@@ -34,6 +34,8 @@ public class EnemyTests
     }
 
     static void NoErrors() { Assert.Empty(TestGame.Log.Where(l => l.StartsWith("Error"))); }
+    /// <summary>The angle in degrees between two directions.</summary>
+    static float Turn(Vector2 a, Vector2 b) { a = a.normalized; b = b.normalized; return (float)(Math.Acos(Math.Clamp(a.x * b.x + a.y * b.y, -1f, 1f)) * 180.0 / Math.PI); }
 
     [Fact]
     public void J10_Scene02sShootersComeInMoveAndFire()
@@ -217,5 +219,37 @@ public class EnemyTests
         Assert.Equal(hp > 0, (bool)shot);
         Assert.Equal(prefab == "LavaBall", (bool)hit);
         if (sign != null) Assert.True(WaitFor(() => GameObject.Find(sign), 0.5f));
+    }
+
+    /// <summary>Enemy shots go where they are aimed: at a set angle (one shot, or a spread of several),
+    /// a missile that does not lerp first towards the ship, and a beam turning back to its rest angle
+    /// until it goes.</summary>
+    [Fact]
+    public void ShotsAtAnAngleMissilesAndTurningBeamsGoWhereTheyAreAimed()
+    {
+        Play(1);
+        Do("wait 2");
+        var old = GameObject.FindGameObjectsWithTag("EnemyBullet");
+        var gunner = new GameObject("Gunner");
+        gunner.transform.position = Player.position + new Vector3(8f, 0f, 0f);
+        foreach (var gun in new ShootBullets[] { gunner.AddComponent<ShootBullets>(), gunner.AddComponent<ShootBullets2>() })
+        {
+            gun.bullet = Enemies.Bullet(); gun.bulletLaunchPoint = gunner.transform; gun.bulletSpeed = 12f;
+            gun.shootDirection = Shooter.ShootDirection.AtAngle; gun.angle = 180f;
+            gun.bulletPattern = gun is ShootBullets2 ? Shooter.BulletPattern.Multiple : Shooter.BulletPattern.SingleShot;
+            gun.numberOfBulletsToFire = 6;
+            gun.Shoot(true);
+        }
+        var missile = (GameObject)UnityEngine.Object.Instantiate(Enemies.Get("EnemyMissile"), Player.position + new Vector3(8f, 3f, 0f), Quaternion.identity);
+        Vector2 aim = Player.position + new Vector3(-2f, 0f, 0f) - missile.transform.position;
+        var beam = ((GameObject)UnityEngine.Object.Instantiate(Enemies.Get("EnergyBeam"), Player.position + new Vector3(8f, -3f, 0f), Quaternion.identity)).GetComponent<EnergyBeam>();
+        beam.initialAngle = 90f;
+        Do("wait 1");
+        var shots = GameObject.FindGameObjectsWithTag("EnemyBullet").Except(old).Where(g => g.name == "EnemyBullet(Clone)").ToArray();
+        Assert.Equal(7, shots.Length);
+        Assert.All(shots, g => Assert.InRange(Turn(g.GetComponent<Rigidbody2D>().velocity, new Vector2(-1f, 0f)), 0f, 25f));
+        Assert.InRange(Turn(missile.GetComponent<Rigidbody2D>().velocity, aim), 0f, 1f);
+        Assert.True(WaitFor(() => !beam, 8));
+        NoErrors();
     }
 }
