@@ -275,7 +275,7 @@ public class ShootBullets : MonoBehaviour
 						rotation = facingRight ? 5 : 175;
 					else {
 						rotation = Helper.GetAngle( bulletLaunchPoint.transform.position, objPlayer.transform.position );
-						rotation = facingRight ? rotation + 10 : rotation - 10;
+						rotation = facingRight ? rotation + 5 : rotation - 5;
 					}
 					
 					yCoord = bulletLaunchPoint.transform.position.y + 0.3f;
@@ -293,7 +293,7 @@ public class ShootBullets : MonoBehaviour
 						rotation = facingRight ? -5 : -175;
 					else {
 						rotation = Helper.GetAngle( bulletLaunchPoint.transform.position, objPlayer.transform.position );
-						rotation = facingRight ? rotation - 10 : rotation + 10;
+						rotation = facingRight ? rotation - 5 : rotation + 5;
 					}
 					yCoord = bulletLaunchPoint.transform.position.y - 0.3f;
 				}
