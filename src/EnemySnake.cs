@@ -32,6 +32,7 @@ public class EnemySnake : EnemyBase {
 			Invoke ("EngageBall", 0.001f + ballID * timeBetweenParts);
 			parent = (EnemySnake) transform.parent.GetComponent<EnemySnake>();
 		} else {
+			parent = this;
 			if (angle != 0) {
 				moveForce = Helper.GetNormalizedForceVectorFromRotation(angle);
 			}

@@ -156,9 +156,9 @@ public class EnemyTripleCirculating : EnemyLerpBase {
 				if (enemyMode != EnemyMode.Inbound)
 				{
 					if (isParent)
-						this.HP -= Gun.bulletPower;
+						this.HP -= Gun.missilePower;
 					else
-						parent.HP -= Gun.bulletPower;
+						parent.HP -= Gun.missilePower;
 				}
 				NotificationCenter.DefaultCenter().PostNotification(this, "ProcessMissileExplosion", col.transform.position);
 				Destroy (col.transform.gameObject);

@@ -252,4 +252,29 @@ public class EnemyTests
         Assert.True(WaitFor(() => !beam, 8));
         NoErrors();
     }
+
+    /// <summary>A snake's head takes its own hits, and a missile on a drone costs the drone's parent the
+    /// missile's power once both are in.</summary>
+    [Fact]
+    public void AHitOnASnakesHeadOrAMissileOnADroneCountsInFull()
+    {
+        Reach(2, "Snake");
+        EnemySnake head = null;
+        Assert.True(WaitFor(() => (head = Find<EnemySnake>("Snake(Clone)")) != null, 3));
+        head.gameObject.AddComponent<BoxCollider2D>();
+        Assert.True(WaitFor(() => head.enemyMode != Shooter.EnemyMode.Engaging, 10));
+        int hp = head.HP;
+        Hit(head);
+        Assert.Equal(hp - Gun.bulletPower, head.HP);
+        NoErrors();
+
+        Reach(5, "TripleCirculating");
+        EnemyTripleCirculating drone = null;
+        Assert.True(WaitFor(() => (drone = Find<EnemyTripleCirculating>("Drone(Clone)")) != null, 3));
+        var parent = Find<EnemyTripleCirculating>("TripleCirculating(Clone)");
+        Assert.True(WaitFor(() => drone.enemyMode == Shooter.EnemyMode.Engaged, 10));
+        hp = parent.HP;
+        Hit(drone, Gun.homingMissile);
+        Assert.Equal(hp - Gun.missilePower, parent.HP);
+    }
 }
