@@ -104,7 +104,7 @@ public class EnemyTripleCirculating : EnemyLerpBase {
 			droneScript1.circleDownwards = true;
 
 			Vector2 drone2Position = new Vector2(drone2LaunchPoint.position.x, drone2LaunchPoint.position.y - 7f);
-			drone2Instance = Instantiate(drone1, drone2Position, Quaternion.identity) as GameObject;
+			drone2Instance = Instantiate(drone2, drone2Position, Quaternion.identity) as GameObject;
 			drone2Instance.transform.parent = transform;
 			droneScript2 = drone2Instance.GetComponent<EnemyTripleCirculating>();
 			droneScript2.parent = this;
