@@ -85,7 +85,7 @@ public class EnemyOneDirCirculate : EnemyBase {
         time += Time.deltaTime;
         xNew = xCentrePos + Mathf.Sin(time * speed/1.5f) * radius * radiusXMultiplier * (rightToLeft ? -1 : 1);
         yNew = yCentrePos + Mathf.Cos(time * speed/1.5f) * radius * radiusYmultiplier * (circleDownwards ? 1 : -1);
-        yNew += circleDownwards ? -radius : radius;
+        yNew += circleDownwards ? -radius * radiusYmultiplier : radius * radiusYmultiplier;
         transform.position = new Vector2(xNew, yNew);
         
         // Get them moving before checking. This takes care of some enemies, which may have an adjacent sine wave on the Y axis.

@@ -277,4 +277,18 @@ public class EnemyTests
         Hit(drone, Gun.homingMissile);
         Assert.Equal(hp - Gun.missilePower, parent.HP);
     }
+
+    /// <summary>An enemy circling on an ellipse starts it where it stands and leaves after one round.</summary>
+    [Fact]
+    public void AnEnemyCirclingOnAnEllipseStartsWhereItIsAndLeavesAfterOneRound()
+    {
+        Play(1);
+        var enemy = ((GameObject)UnityEngine.Object.Instantiate(Enemies.Get("OneDirCirculate"), Player.position + new Vector3(8f, 2f, 0f), Quaternion.identity)).GetComponent<EnemyOneDirCirculate>();
+        enemy.angle = 180f; enemy.radiusYmultiplier = 0.5f; enemy.isShooter = false; enemy.HP = 100000; // shots still in flight cannot kill it
+        var path = new List<Vector3>();
+        for (int i = 0; i < 300 && enemy; i++) { Engine.Step(); if (enemy) path.Add(enemy.transform.position); }
+        Assert.Equal(300, path.Count);
+        for (int i = 1; i < path.Count; i++) Assert.InRange(Vector3.Distance(path[i], path[i - 1]), 0f, 0.5f);
+        Assert.True(path.Last().x < path[50].x - 3f);
+    }
 }
