@@ -29,6 +29,7 @@ public class EnemyLerpOneDir : EnemyLerpBase
     protected virtual void Start()
     {
         rigidBody2D = GetComponent<Rigidbody2D>();
+        lastPosition = transform.position;
 
         if (initialLerpSpeed == 0f)
         {

@@ -32,6 +32,7 @@ public class EnemyLerpZOneDir : EnemyLerpBase
     protected virtual void Start()
     {
         rigidBody2D = GetComponent<Rigidbody2D>();
+        lastPosition = transform.position;
 
         if (initialLerpSpeed == 0f)
         {

@@ -34,6 +34,7 @@ public class EnemyOneDirCirculate : EnemyBase {
 
 	protected virtual void Start () {
     rigidBody2D = GetComponent<Rigidbody2D>();
+    lastPosition = transform.position;
     if (lookAt) {
 			objPlayer = GameObject.FindGameObjectWithTag("Player");
 		}
