@@ -41,7 +41,7 @@ public class WayPoints
         }
 
         if (index.HasValue)
-            index = index + incrementor;
+            index = Mathf.Clamp(index.Value + incrementor, 0, points.Count - 1);
         else
             index = 0;
         return points[index.Value];

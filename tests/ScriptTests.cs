@@ -244,7 +244,7 @@ public class ScriptTests : SmallSceneTests
         Assert.Equal(new[] { 1, 2, 3, 4 }, Drawn(Helper.GetOneToFour));
     }
 
-    // WayPoints: back and forth, one way then zero, round and round, at random; SetCurrentIndex.
+    // WayPoints: back and forth (a single point stays), one way then zero, round and round, at random; SetCurrentIndex.
     [Fact]
     public void WayPointsWalkFourWays()
     {
@@ -260,6 +260,8 @@ public class ScriptTests : SmallSceneTests
         Assert.Equal(list, Enumerable.Range(0, 100).Select(_ => random.GetRandom()).Distinct().OrderBy(v => v.x));
         random.SetCurrentIndex(2);
         Assert.True(random.GetrCurrent() == c && random.GetNext() == b);
+        var single = new WayPoints(new List<Vector3> { a });
+        Assert.Equal(new[] { a, a, a }, Enumerable.Range(0, 3).Select(_ => single.GetNext()));
     }
 
     // MyMaths sorts objects by name either way; Percentage is a fraction.
