@@ -67,7 +67,7 @@ public class EnemyBeamDroid : EnemyLerpBase
 				Engage();
 			}
 		}
-		else
+		else if (angle != 0 && enemyMode == Shooter.EnemyMode.Engaged)
 		{
 			transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * rotateSpeed);
 			
