@@ -111,7 +111,7 @@ public class EnemyBase : MonoBehaviour, INukable {
 		{
 			// The cast makes the payload a negative float, for example -10 with the default.
 			NotificationCenter.DefaultCenter().PostNotification(this, "PlayerCollision", (float)-damageToPlayerOnCollide);
-			if(dieOnPlayerCollision){Die();}
+			if(dieOnPlayerCollision && !dead){Die();}
 		}
 	}
 	
