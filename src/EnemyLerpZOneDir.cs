@@ -163,7 +163,7 @@ public class EnemyLerpZOneDir : EnemyLerpBase
         rigidBody2D.AddForce(force * leaveSpeed);
 
         // Play animation...
-        if (leaveAnimation != string.Empty)
+        if (anim != null && leaveAnimation != string.Empty)
         {
             anim.SetTrigger(leaveAnimation);
         }
