@@ -89,7 +89,7 @@ public static class LevelScene
         gun.homingMissile = Enemies.Body(Make.Prefab("HomingMissile", "Missile"), 0.3f, true, typeof(HomingMissile));
         Make.Obj("MissileTrail", gun.homingMissile.transform, null, typeof(ParticleSystem));
         gun._bendyLazer = Make.Prefab("BendyLazer", null, typeof(LineRenderer), typeof(BendyLazer));
-        Make.Add<SortingLayerSetter>(gun._bendyLazer, s => s.layerType = SortingLayerSetter.LayerType.LineRenderr);
+        Make.Add<SortingLayerSetter>(gun._bendyLazer, s => s.layerType = SortingLayerSetter.LayerType.LineRenderer);
         Make.Obj("LaserFiringEmit", gun._bendyLazer.transform, null, typeof(ParticleSystem), typeof(SetToZero));
         gun._bendyLazer.GetComponent<BendyLazer>().invisibleBendyPlayerBullet = Shot("BendyLazerBullet").gameObject;
         gun.nuke = Make.Add<Nuke>(Make.Prefab("Nuke", null, typeof(SpriteRenderer)), n => n.nukeExplosion = Pickups.Flare(Effect("NukeExplosion", 2f))).gameObject;

@@ -48,11 +48,11 @@ public class CoinController : MonoBehaviour
     void SpawnCoinsAbove(Notification note)
     {
         int spawnCoinsNumber = int.Parse(note.data.ToString().Split('|')[0]);
-        float offeset = int.Parse(note.data.ToString().Split('|')[1]);
+        float offset = int.Parse(note.data.ToString().Split('|')[1]);
         Bounds senderBounds = note.sender.gameObject.GetComponent<Renderer>().bounds;
         for (int i = 0; i < spawnCoinsNumber; i++)
         {
-            Instantiate(coin, new Vector3(Random.Range(senderBounds.min.x, senderBounds.max.x), Random.Range(senderBounds.min.y + offeset, senderBounds.max.y + offeset), 0), Quaternion.identity);
+            Instantiate(coin, new Vector3(Random.Range(senderBounds.min.x, senderBounds.max.x), Random.Range(senderBounds.min.y + offset, senderBounds.max.y + offset), 0), Quaternion.identity);
         }
     }
 }

@@ -113,9 +113,9 @@ public class EnemyBossTortoise : EnemyBossBase {
     }
 
     void Shoot() {
-        int num = UnityEngine.Random.Range(0, 100);
+        int rnd = UnityEngine.Random.Range(0, 100);
 
-        if(num < 50) {
+        if(rnd < 50) {
             barrelMultiple.Shoot(facingRight);
         }
         else {
@@ -146,18 +146,18 @@ public class EnemyBossTortoise : EnemyBossBase {
 
     void SetTargetPosition() {
         arrivedAtDestination = false;
-        int num = UnityEngine.Random.Range(0, 100);
+        int rnd = UnityEngine.Random.Range(0, 100);
 
-        if(num < 25) {
+        if(rnd < 25) {
             targetPosition = pos1;
         }
-        else if(num < 50) {
+        else if(rnd < 50) {
             targetPosition = pos2;
         }
-        else if(num < 75) {
+        else if(rnd < 75) {
             targetPosition = pos3;
         }
-        else if(num < 100) {
+        else if(rnd < 100) {
             targetPosition = pos4;
         }
     }

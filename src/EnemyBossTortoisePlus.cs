@@ -131,12 +131,12 @@ public class EnemyBossTortoisePlus : EnemyBossBase {
     }
 
     void Shoot() {
-        int num = UnityEngine.Random.Range(0, 100);
+        int rnd = UnityEngine.Random.Range(0, 100);
 
-        if(num < 33) {
+        if(rnd < 33) {
             barrelMultiple.Shoot(facingRight);
         }
-        else if(num < 66) {
+        else if(rnd < 66) {
             targetPosition = new Vector3(transform.position.x, objPlayer.transform.position.y);
             mode = Mode.ShootBigBullet;
             arrivedAtDestination = false;
@@ -179,18 +179,18 @@ public class EnemyBossTortoisePlus : EnemyBossBase {
 
     void SetTargetPosition() {
         arrivedAtDestination = false;
-        int num = UnityEngine.Random.Range(0, 100);
+        int rnd = UnityEngine.Random.Range(0, 100);
 
-        if(num < 25) {
+        if(rnd < 25) {
             targetPosition = pos1;
         }
-        else if(num < 50) {
+        else if(rnd < 50) {
             targetPosition = pos2;
         }
-        else if(num < 75) {
+        else if(rnd < 75) {
             targetPosition = pos3;
         }
-        else if(num < 100) {
+        else if(rnd < 100) {
             targetPosition = pos4;
         }
     }

@@ -112,16 +112,16 @@ public class EnemyBossWarBot : EnemyBossBase {
     }
 
     void ShootRandom() {
-        int num = UnityEngine.Random.Range(0, 100);
+        int rnd = UnityEngine.Random.Range(0, 100);
 
-        if(num < 33) {
+        if(rnd < 33) {
             targetPosition = new Vector3(transform.position.x, objPlayer.transform.position.y - 0.3f);
             moveSpeed = maxSpeed;
             mode = Mode.ShootRifleSniper;
             arrivedAtDestination = false;
             performedActionAtDestination = false;
         }
-        else if(num < 66) {
+        else if(rnd < 66) {
             targetPosition = energyWeaponLaunchPosition;
             mode = Mode.ShootEnergyWeapon;
             arrivedAtDestination = false;
@@ -198,18 +198,18 @@ public class EnemyBossWarBot : EnemyBossBase {
 
     void SetTargetPosition() {
         arrivedAtDestination = false;
-        int num = UnityEngine.Random.Range(0, 100);
+        int rnd = UnityEngine.Random.Range(0, 100);
 
-        if(num < 25) {
+        if(rnd < 25) {
             targetPosition = pos1;
         }
-        else if(num < 50) {
+        else if(rnd < 50) {
             targetPosition = pos2;
         }
-        else if(num < 75) {
+        else if(rnd < 75) {
             targetPosition = pos3;
         }
-        else if(num < 100) {
+        else if(rnd < 100) {
             targetPosition = pos4;
         }
     }

@@ -22,7 +22,7 @@ public class EnemyLerpOneDir : EnemyLerpBase
     protected int shootCount;
     private Rigidbody2D rigidBody2D;
 
-    public float loofForwardRotateSpeed = 0.1f;
+    public float lookForwardRotateSpeed = 0.1f;
 
     #region MESSAGES
 
@@ -114,7 +114,7 @@ public class EnemyLerpOneDir : EnemyLerpBase
             }
 
             Quaternion q = Quaternion.AngleAxis(angle, Vector3.forward);
-            transform.rotation = Quaternion.Slerp(transform.rotation, q, loofForwardRotateSpeed);
+            transform.rotation = Quaternion.Slerp(transform.rotation, q, lookForwardRotateSpeed);
             lastPosition = transform.position;
         }
 

@@ -18,7 +18,7 @@ public class EnemySnake : EnemyBase {
   private Vector3 moveForce;
   public bool isParent;
   public int ballID;
-  private float horizontalOffset;
+  private float verticalOffset;
   private float time;
   private bool engaged;
   private EnemySnake parent;
@@ -77,9 +77,9 @@ public class EnemySnake : EnemyBase {
 		
     time += Time.deltaTime;
 
-    transform.position -= horizontalOffset * Vector3.up;
-    horizontalOffset = Mathf.Sin (time * sinFrequency * 2 * Mathf.PI) * sinAmplitude;
-  	transform.position += horizontalOffset * Vector3.up;
+    transform.position -= verticalOffset * Vector3.up;
+    verticalOffset = Mathf.Sin (time * sinFrequency * 2 * Mathf.PI) * sinAmplitude;
+  	transform.position += verticalOffset * Vector3.up;
 	}
 
   void EngageShooting() {

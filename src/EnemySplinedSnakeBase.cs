@@ -89,10 +89,10 @@ public class EnemySplinedSnakeBase : EnemyBase {
 		{
 			GameObject bodyPart = i % 2 != 1 ? bodyClockWise : bodyAntiClockWise;
 			var bodyInstance = Instantiate(bodyPart, instanciatePosition, Quaternion.identity) as GameObject;
-			var enemyBossSnakeChild = bodyInstance.GetComponent<EnemySplinedSnakeBase>();
-			enemyBossSnakeChild.speed = speed;
-			enemyBossSnakeChild._wayPoints = new WayPoints(this._wayPoints.points);
-			enemyBossSnakeChild.parentScript = this;
+			var childSnake = bodyInstance.GetComponent<EnemySplinedSnakeBase>();
+			childSnake.speed = speed;
+			childSnake._wayPoints = new WayPoints(this._wayPoints.points);
+			childSnake.parentScript = this;
 			switch (i)
 			{
 				case 1: body1 = bodyInstance; break;

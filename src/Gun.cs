@@ -29,7 +29,7 @@ public class Gun : MonoBehaviour {
     public GameObject nuke;
     public GameObject sideGunObject;
     GameObject topSideGunObject;
-    GameObject bottonSideGunObject;
+    GameObject bottomSideGunObject;
     public GameObject warmUpObject;
     GameObject topWarmUpObject;
     GameObject bottomWarmUpObject;
@@ -95,7 +95,7 @@ public class Gun : MonoBehaviour {
         if (sideGunOn)
         {
             topSideGunObject.transform.position = Vector2.Lerp(topSideGunObject.transform.position, barrelTop.position, Time.deltaTime*12);
-            bottonSideGunObject.transform.position = Vector2.Lerp(bottonSideGunObject.transform.position, barrelBottom.position, Time.deltaTime * 12);
+            bottomSideGunObject.transform.position = Vector2.Lerp(bottomSideGunObject.transform.position, barrelBottom.position, Time.deltaTime * 12);
         }
     }
 
@@ -282,7 +282,7 @@ public class Gun : MonoBehaviour {
                         Rigidbody2D bulletInstanceTop = Instantiate(bullet, launchPoint, forwardRotation) as Rigidbody2D;
                         bulletInstanceTop.AddForce(forwardDirection * bulletSpeed);
                        
-                        launchPoint = new Vector3(bottonSideGunObject.transform.position.x, bottonSideGunObject.transform.position.y + Random.Range(-0.2f, 0.2f), 0);
+                        launchPoint = new Vector3(bottomSideGunObject.transform.position.x, bottomSideGunObject.transform.position.y + Random.Range(-0.2f, 0.2f), 0);
                         Rigidbody2D bulletInstanceBottom = Instantiate(bullet, launchPoint, forwardRotation) as Rigidbody2D;
                         bulletInstanceBottom.AddForce(forwardDirection * bulletSpeed);
 
@@ -356,7 +356,7 @@ public class Gun : MonoBehaviour {
         bottomWarmUpObject = Instantiate(warmUpObject, barrelBottom.position, Quaternion.identity) as GameObject;
         bottomWarmUpObject.transform.SetParent(transform);
         topSideGunObject = Instantiate(sideGunObject, barrelTop.position, Quaternion.identity) as GameObject;
-        bottonSideGunObject = Instantiate(sideGunObject, barrelBottom.position, Quaternion.identity) as GameObject;
+        bottomSideGunObject = Instantiate(sideGunObject, barrelBottom.position, Quaternion.identity) as GameObject;
 
         sideGunOn = true;
 
@@ -375,7 +375,7 @@ public class Gun : MonoBehaviour {
     {   
         sideGunOn = false;
         Destroy(topSideGunObject);
-        Destroy(bottonSideGunObject);
+        Destroy(bottomSideGunObject);
     }
     #endregion
 }

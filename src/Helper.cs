@@ -54,8 +54,8 @@ public class Helper : MonoBehaviour {
 		return vectors.Select (v => v + centre).ToList ();
 	}
 
-    public static WayPoints GetSplinedWayPoints(List<Vector3> zeroBasedinPoints, float increment) {
-		CRSpline spline = new CRSpline (AdjustVectorsToScreen (zeroBasedinPoints).ToArray ());
+    public static WayPoints GetSplinedWayPoints(List<Vector3> zeroBasedPoints, float increment) {
+		CRSpline spline = new CRSpline (AdjustVectorsToScreen (zeroBasedPoints).ToArray ());
 		List<Vector3> splinedPoints = new List<Vector3>();
 		splinedPoints.Add(spline.Interp(0));
         for(float p = 0;p < 1.0f; p+=increment) {

@@ -187,18 +187,18 @@ public class LevelManager : MonoBehaviour
         bonusWeaponCountDown = StartCoroutine( BonusWeaponDisplayCountDown( weaponTime ) );
     }
 
-    private IEnumerator BonusWeaponDisplayCountDown( float stepDuration ) 
+    private IEnumerator BonusWeaponDisplayCountDown( float duration ) 
     {
         this.topInfoTextLeft.text = "Bonus Weapon Bullets: ";
 
         float t = 0.0f;
         float stepValue = 0.0f;
  
-        while ( t < stepDuration ) 
+        while ( t < duration ) 
         {
             // The counter eases from 1000 to 0 over the duration. With 50 s, SmoothStep at t = 25
             // is 0.5, giving 500; at t = 12.5 it is 0.15625, giving 844.
-            stepValue = Mathf.Lerp( 1000, 0.0f, Mathf.SmoothStep( 0.0f, 1.0f, t/stepDuration ) );
+            stepValue = Mathf.Lerp( 1000, 0.0f, Mathf.SmoothStep( 0.0f, 1.0f, t/duration ) );
             t += Time.deltaTime;
 
             this.topInfoTextRight.text = string.Format(" {0}", Mathf.RoundToInt(stepValue));

@@ -25,31 +25,31 @@ public class MyMaths
     /// </summary>
     public static GameObject[] SortAlphabetically(GameObject[] input, bool sortAscending)
     {
-        string[] tempName = new string[input.Length];
-        GameObject[] tempNames = new GameObject[input.Length];
+        string[] sortedNames = new string[input.Length];
+        GameObject[] sortedObjects = new GameObject[input.Length];
 
         for (int i = 0; i < input.Length; i++)
         {
-            tempName[i] = input[i].name;
+            sortedNames[i] = input[i].name;
         }
 
-        Array.Sort(tempName);
+        Array.Sort(sortedNames);
 
         if (sortAscending == false)
-            Array.Reverse(tempName);
+            Array.Reverse(sortedNames);
 
         for (int i = 0; i < input.Length; i++)
         {
             for (int j = 0; j < input.Length; j++)
             {
-                if (tempName[i].Equals(input[j].name))
+                if (sortedNames[i].Equals(input[j].name))
                 {
-                    tempNames[i] = input[j];
+                    sortedObjects[i] = input[j];
                     break;
                 }
             }
         }
 
-        return tempNames;
+        return sortedObjects;
     }
 }

@@ -48,9 +48,9 @@ public class PPFXClickMoveSmooth : MonoBehaviour
 		Vector3 velocity = Vector3.zero;
 		while (dist > radius)
 		{				
-			float step = 1f / speed;
+			float smoothTime = 1f / speed;
 			
-			transform.position = Vector3.SmoothDamp(transform.position, _newPos, ref velocity, step);
+			transform.position = Vector3.SmoothDamp(transform.position, _newPos, ref velocity, smoothTime);
 			dist = Vector3.Distance(transform.position, _newPos);
 			
 			yield return null;

@@ -4,11 +4,11 @@ public class SetScreenAspectGame : MonoBehaviour {
 
   private static Camera backgroundCam;
   void Awake() {
-    float a = (float)Screen.width / (float)Screen.height;
-    if (a > 1.65f) {
+    float aspect = (float)Screen.width / (float)Screen.height;
+    if (aspect > 1.65f) {
       return;
     }  
-    if (a > 1f && a < 1.425f) {
+    if (aspect > 1f && aspect < 1.425f) {
       GameObject.Find("StatisticsContainer").GetComponent<Transform>().localScale     = new Vector3(0.8f, 0.75f,  1);
       GameObject.Find("UpgradesContainer").GetComponent<Transform>().localScale       = new Vector3(0.8f, 0.75f,  1);
       GameObject.Find("StoreContainer").GetComponent<Transform>().localScale          = new Vector3(0.8f, 0.75f,  1);
@@ -16,10 +16,10 @@ public class SetScreenAspectGame : MonoBehaviour {
       GameObject.Find("NukeButtonContainer").GetComponent<Transform>().localScale     = new Vector3(0.8f, 0.8f,  1);
 
       SetIPadAspectRatio(); 
-    } else if (a > 1.58f && a < 1.62f) {
+    } else if (aspect > 1.58f && aspect < 1.62f) {
       Camera mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
       mainCamera.orthographicSize = 5.75F;
-    } else if (a > 1.48f && a < 1.52f) {
+    } else if (aspect > 1.48f && aspect < 1.52f) {
       Camera mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
       mainCamera.orthographicSize = 6F;
     }

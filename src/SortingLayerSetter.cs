@@ -9,7 +9,7 @@ public class SortingLayerSetter : MonoBehaviour {
    public enum LayerType {
       ParticleSys,
       Trail,
-      LineRenderr
+      LineRenderer
    };
 
   void Start() {

@@ -25,7 +25,7 @@ public class SpawnNotifier : MonoBehaviour {
   public bool _lookForward;
   public float _angle;
   public bool _instanciateAtAngle = false;
-  public bool _addRanodmOffset = false;
+  public bool _addRandomOffset = false;
   public float _movementDelay;
   public float _additionalYForce = 0.0f;
   public float _additionalXForce = 0.0f;
@@ -106,7 +106,7 @@ public class SpawnNotifier : MonoBehaviour {
     spawnParameters.lookForward = this._lookForward;
     spawnParameters.angle = this._angle;
     spawnParameters.instanciateAtAngle = this._instanciateAtAngle;
-    spawnParameters.addRanodmOffset = this._addRanodmOffset;
+    spawnParameters.addRandomOffset = this._addRandomOffset;
     spawnParameters.movementDelay = this._movementDelay;
     spawnParameters.timeTillCirculate = this._timeTillCirculate;
     spawnParameters.rightToLeft = this._rightToLeft;

@@ -29,7 +29,7 @@ public class SpawnParameters {
   public bool lookForward;
   public float angle;
   public bool instanciateAtAngle = false;
-  public bool addRanodmOffset = false;
+  public bool addRandomOffset = false;
   public float movementDelay;
   public float additionalYForce = 0.0f;
   public float additionalXForce = 0.0f;

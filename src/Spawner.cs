@@ -170,44 +170,44 @@ public class Spawner : MonoBehaviour
         switch (sp.enemyType)
         {
             case EnemyType.OneDirection:
-                EnemyOneDirection enemyStraightFromLeft = enem.GetComponent<EnemyOneDirection>();
-                if (enemyStraightFromLeft == null) Debug.Log("Spawner error: enemyOneDirection is null check enemy type assignment in Spawner");
+                EnemyOneDirection enemyOneDirection = enem.GetComponent<EnemyOneDirection>();
+                if (enemyOneDirection == null) Debug.Log("Spawner error: enemyOneDirection is null check enemy type assignment in Spawner");
 
-                enemyStraightFromLeft.lookAt = sp.lookAt;
-                enemyStraightFromLeft.lookForward = sp.lookForward;
+                enemyOneDirection.lookAt = sp.lookAt;
+                enemyOneDirection.lookForward = sp.lookForward;
 
                 if (sp.angle != 0f)
-                    enemyStraightFromLeft.angle = sp.addRanodmOffset == true ? sp.angle + UnityEngine.Random.Range(-10f,10f) : sp.angle;
+                    enemyOneDirection.angle = sp.addRandomOffset == true ? sp.angle + UnityEngine.Random.Range(-10f,10f) : sp.angle;
 
                 if (sp.movementDelay > 0f)
-                    enemyStraightFromLeft.movementDelay = sp.movementDelay;
+                    enemyOneDirection.movementDelay = sp.movementDelay;
                 
                 if (sp.speed > 0f)
-                    enemyStraightFromLeft.speed = sp.speed;
+                    enemyOneDirection.speed = sp.speed;
                 
                 if (sp.flipOnSpawn)
-                    enemyStraightFromLeft.Flip();
+                    enemyOneDirection.Flip();
                 
                 if (sp.HP > 0)
-                    enemyStraightFromLeft.HP = sp.HP;
+                    enemyOneDirection.HP = sp.HP;
 
                 if (sp.waitForDeathMessage != string.Empty)
-                    enemyStraightFromLeft.waitForDeathMessage = sp.waitForDeathMessage;
+                    enemyOneDirection.waitForDeathMessage = sp.waitForDeathMessage;
 
                 if (sp.releaseDeathMessage != string.Empty)
-                    enemyStraightFromLeft.releaseDeathMessage = sp.releaseDeathMessage;
+                    enemyOneDirection.releaseDeathMessage = sp.releaseDeathMessage;
 
                 if (sp.additionalXForce != 0f)
-                    enemyStraightFromLeft.additionalXForce = sp.additionalXForce;
+                    enemyOneDirection.additionalXForce = sp.additionalXForce;
 
                 if (sp.additionalYForce != 0f)
-                    enemyStraightFromLeft.additionalYForce = sp.additionalYForce;
+                    enemyOneDirection.additionalYForce = sp.additionalYForce;
 
                 if (sp.takeDamageAfterDistance > 0f)
-                    enemyStraightFromLeft.takeDamageAfterDistance = sp.takeDamageAfterDistance;
+                    enemyOneDirection.takeDamageAfterDistance = sp.takeDamageAfterDistance;
 
                 if (sp.isShooter && Helper.GetZeroOrOne() == 1)
-                    enemyStraightFromLeft.isShooter = sp.isShooter;
+                    enemyOneDirection.isShooter = sp.isShooter;
 
                 break;
 
@@ -805,22 +805,22 @@ public class Spawner : MonoBehaviour
                 break;
 
             case EnemyType.SplinedSnake:
-                EnemySplinedSnakeBase snakeSrc = enem.GetComponent<EnemySplinedSnakeBase>();
+                EnemySplinedSnakeBase splinedSnake = enem.GetComponent<EnemySplinedSnakeBase>();
 
-                if (sp.HP > 0) snakeSrc.HP = sp.HP;
+                if (sp.HP > 0) splinedSnake.HP = sp.HP;
 
-                if (sp.invertOscillating) snakeSrc.invertYCoords = true;
+                if (sp.invertOscillating) splinedSnake.invertYCoords = true;
 
-                if (sp.waitForDeathMessage != string.Empty) snakeSrc.waitForDeathMessage = sp.waitForDeathMessage;
+                if (sp.waitForDeathMessage != string.Empty) splinedSnake.waitForDeathMessage = sp.waitForDeathMessage;
 
-                if (sp.releaseDeathMessage != string.Empty) snakeSrc.releaseDeathMessage = sp.releaseDeathMessage;
+                if (sp.releaseDeathMessage != string.Empty) splinedSnake.releaseDeathMessage = sp.releaseDeathMessage;
 
-                if (sp.initialShootDelay > 0f) snakeSrc.initialShootDelay = sp.initialShootDelay;
+                if (sp.initialShootDelay > 0f) splinedSnake.initialShootDelay = sp.initialShootDelay;
 
-                if (sp.shootInterval > 0f) snakeSrc.shootInterval = sp.shootInterval;
+                if (sp.shootInterval > 0f) splinedSnake.shootInterval = sp.shootInterval;
 
                 if (sp.takeDamageAfterDistance > 0f)
-                    snakeSrc.takeDamageAfterDistance = sp.takeDamageAfterDistance;
+                    splinedSnake.takeDamageAfterDistance = sp.takeDamageAfterDistance;
                 
                 break;
         }

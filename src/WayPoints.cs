@@ -24,7 +24,7 @@ public class WayPoints
         set { _points = value; }
     }
 
-    public Vector3 GetrCurrent()
+    public Vector3 GetCurrent()
     {
         return points[index.Value];
     }

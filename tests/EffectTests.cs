@@ -135,7 +135,7 @@ public class EffectTests : SmallSceneTests
             return (Renderer)g.AddComponent(renderer);
         }
         var sorted = new[] { Sorted(SortingLayerSetter.LayerType.ParticleSys, typeof(Renderer)),
-            Sorted(SortingLayerSetter.LayerType.Trail, typeof(TrailRenderer)), Sorted(SortingLayerSetter.LayerType.LineRenderr, typeof(LineRenderer)) };
+            Sorted(SortingLayerSetter.LayerType.Trail, typeof(TrailRenderer)), Sorted(SortingLayerSetter.LayerType.LineRenderer, typeof(LineRenderer)) };
         var centred = Add<SetToZero>("Muzzle", 1, 2, 0, Obj("Gun", 5, 5).transform);
 
         Engine.Run(0.5f);

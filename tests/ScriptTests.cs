@@ -259,7 +259,7 @@ public class ScriptTests : SmallSceneTests
         var random = new WayPoints(list);
         Assert.Equal(list, Enumerable.Range(0, 100).Select(_ => random.GetRandom()).Distinct().OrderBy(v => v.x));
         random.SetCurrentIndex(2);
-        Assert.True(random.GetrCurrent() == c && random.GetNext() == b);
+        Assert.True(random.GetCurrent() == c && random.GetNext() == b);
         var single = new WayPoints(new List<Vector3> { a });
         Assert.Equal(new[] { a, a, a }, Enumerable.Range(0, 3).Select(_ => single.GetNext()));
     }
