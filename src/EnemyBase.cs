@@ -109,8 +109,8 @@ public class EnemyBase : MonoBehaviour, INukable {
 	{
 		if(col.transform.tag == "Player")
 		{
-			// The cast makes the payload a negative float, for example -10 with the default.
-			NotificationCenter.DefaultCenter().PostNotification(this, "PlayerCollision", (float)-damageToPlayerOnCollide);
+			// The payload is the negative damage, for example -10 with the default.
+			NotificationCenter.DefaultCenter().PostNotification(this, "PlayerCollision", -damageToPlayerOnCollide);
 			if(dieOnPlayerCollision && !dead){Die();}
 		}
 	}

@@ -163,7 +163,7 @@ public class EnemyBossFighter : EnemyBossBase
 	{
 		SetAnim ("Idle");
 		
-		GameObject objLaserWarmup = Instantiate (laserWarmup, barrelFront.position, Quaternion.Euler(new Vector3(0, 0, 90))) as GameObject;
+		Instantiate (laserWarmup, barrelFront.position, Quaternion.Euler(new Vector3(0, 0, 90)));
 		NotificationCenter.DefaultCenter().PostNotification(this, "SoundFX", new SoundFX(Shooter.SoundFXType.LazerWarmup));
 	}
 	
@@ -171,7 +171,7 @@ public class EnemyBossFighter : EnemyBossBase
 	{
 		if (!GameManager.Instance.IsPaused)
 		{
-			GameObject objLaser = Instantiate (laser, barrelFront.position, Quaternion.Euler(new Vector3(0, 0, 180))) as GameObject;
+			Instantiate (laser, barrelFront.position, Quaternion.Euler(new Vector3(0, 0, 180)));
 			NotificationCenter.DefaultCenter().PostNotification(this, "SoundFX", new SoundFX(Shooter.SoundFXType.EnergyBeam));
 		}
 

@@ -135,7 +135,7 @@ public class EnemyBossHoverScout : EnemyBossBase
 	void ProcessLaserWarmup()
 	{
 		Vector2 position = new Vector2(barrelFrontPos.position.x + 1, barrelFrontPos.position.y);
-		GameObject objLaserWarmup = Instantiate (laserWarmup, position, Quaternion.Euler(new Vector3(0, 0, 90))) as GameObject;
+		Instantiate (laserWarmup, position, Quaternion.Euler(new Vector3(0, 0, 90)));
 		NotificationCenter.DefaultCenter().PostNotification(this, "SoundFX", new SoundFX(Shooter.SoundFXType.LazerWarmup));
 	}
 

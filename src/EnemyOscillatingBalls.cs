@@ -26,7 +26,7 @@ public class EnemyOscillatingBalls : EnemyBase {
 		if (!isParent) {
 			// Set your offset time here based on your ball ID
 			Invoke ("Engage", 0.001f + ballID * timeBetweenBalls);
-			parent = (EnemyOscillatingBalls) transform.parent.GetComponent<EnemyOscillatingBalls>();
+			parent = transform.parent.GetComponent<EnemyOscillatingBalls>();
 		} else {
 			if (initialLerpSpeed == 0) {
 				initialLerpSpeed = speed;

@@ -30,7 +30,7 @@ public class EnemySnake : EnemyBase {
 		if (!isParent) {
 			// Set your offset time here based on your ball ID
 			Invoke ("EngageBall", 0.001f + ballID * timeBetweenParts);
-			parent = (EnemySnake) transform.parent.GetComponent<EnemySnake>();
+			parent = transform.parent.GetComponent<EnemySnake>();
 		} else {
 			parent = this;
 			if (angle != 0) {

@@ -37,6 +37,6 @@ public class PPFXRandomPosition : MonoBehaviour
 			transform.Translate(Vector3.up * step);	
 		}
 		
-		transform.LookAt(target.transform.position);
+		transform.LookAt(target.position);
 	}
 }

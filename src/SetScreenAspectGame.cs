@@ -4,7 +4,7 @@ public class SetScreenAspectGame : MonoBehaviour {
 
   private static Camera backgroundCam;
   void Awake() {
-    float aspect = (float)Screen.width / (float)Screen.height;
+    float aspect = (float)Screen.width / Screen.height;
     if (aspect > 1.65f) {
       return;
     }  

@@ -32,7 +32,7 @@ public class SoundFXController : MonoBehaviour
     void Start()
     {
         audioSource = GetComponent<AudioSource>();
-        audioSource.volume = ((float)GameManager.Instance.savedData.FXVolume) / 100.0f;
+        audioSource.volume = GameManager.Instance.savedData.FXVolume / 100.0f;
         NotificationCenter.DefaultCenter().AddObserver(this, "SoundFX");
     }
 
