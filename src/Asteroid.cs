@@ -31,7 +31,7 @@ public class Asteroid : EnemyBase
 		rigidBody2D.AddForce(forceVector * (speed + Random.Range(-2f, 3f)));
 		// With a damage distance set, bullets do nothing until the asteroid has moved that far
 		// from here.
-		if(takeDamageAfterDistance > 0f){okToTakeDamage = false; startLocation = transform.position;};
+		if(takeDamageAfterDistance > 0f){okToTakeDamage = false; startLocation = transform.position;}
 		Destroy(gameObject, 8f);
 	}
 

@@ -14,8 +14,6 @@ public class EnemyBossDragonHead : EnemyBossBase
 	public Shooter.EnemyMode enemyMode;
 	private bool suppressHPDuringInitialLerp = true;
 	
-	private static Dictionary<string, int> bi;
-	
 	// Use this for initialization
 	void Start () 
 	{

@@ -81,7 +81,7 @@ public class EnemyBossDroner : EnemyBossBase
 	
 	void SetTargetPosition()
 	{
-		targetPosition = new Vector3(transform.position.x, -objPlayer.transform.position.y);;
+		targetPosition = new Vector3(transform.position.x, -objPlayer.transform.position.y);
 	}
 	
 	void Engage()

@@ -35,8 +35,8 @@ public class EnemyCirculatingOrb : EnemyBase
 
 	void Start ()
 	{
-		xCentrePos = base.transform.position.x;
-		yCentrePos = base.transform.position.y;
+		xCentrePos = transform.position.x;
+		yCentrePos = transform.position.y;
 
 		if (isParent) {
 			Object.Instantiate(laserWarmup, orb1LaunchPoint.position, Quaternion.identity);
@@ -48,24 +48,24 @@ public class EnemyCirculatingOrb : EnemyBase
 				Invoke("PostWaitForDeath", 0.5f);
 			}
 
-			shootPoint1 = base.GetComponent<ShootBullets>();
-			shootPoint2 = base.GetComponent<ShootBullets2>();
-			shootPoint3 = base.GetComponent<ShootBullets3>();
-			shootPoint4 = base.GetComponent<ShootBullets4>();
+			shootPoint1 = GetComponent<ShootBullets>();
+			shootPoint2 = GetComponent<ShootBullets2>();
+			shootPoint3 = GetComponent<ShootBullets3>();
+			shootPoint4 = GetComponent<ShootBullets4>();
 		}
 	}
 
 	private void Engage ()
 	{
 		orb1Instance = Instantiate(orb1, orb1LaunchPoint.position, Quaternion.identity) as GameObject;
-		orb1Instance.transform.parent = base.transform;
+		orb1Instance.transform.parent = transform;
 		enemyCirculatingOrb1 = orb1Instance.GetComponent<EnemyCirculatingOrb>();
 		enemyCirculatingOrb1.parent = this;
 		enemyCirculatingOrb1.rightToLeft = true;
 		enemyCirculatingOrb1.circleDownwards = true;
 
 		orb2Instance = Instantiate(orb2, orb2LaunchPoint.position, Quaternion.identity) as GameObject;
-		orb2Instance.transform.parent = base.transform;
+		orb2Instance.transform.parent = transform;
 		enemyCirculatingOrb2 = orb2Instance.GetComponent<EnemyCirculatingOrb>();
 		enemyCirculatingOrb2.parent = this;
 		enemyCirculatingOrb2.rightToLeft = false;
@@ -120,7 +120,7 @@ public class EnemyCirculatingOrb : EnemyBase
 			yNew = yCentrePos + Mathf.Cos(time * speed / 1.5f) * radius * radiusYmultiplier * (circleDownwards ? 1 : -1);
 			yNew += circleDownwards ? -radius : radius;
 			
-			base.transform.position = new Vector2(xNew, yNew);
+			transform.position = new Vector2(xNew, yNew);
 		}
 	}
 
@@ -151,7 +151,7 @@ public class EnemyCirculatingOrb : EnemyBase
 	{
 		dead = true;
 		NotificationCenter.DefaultCenter().PostNotification(this, "SpawnCoins", coinsCount);
-		Destroy(base.gameObject);
+		Destroy(gameObject);
 		NotificationCenter.DefaultCenter().PostNotification(this, "ProcessExplosionAtLocation", new LocationExplosion(orb1Instance.transform.position, explosion));
 		NotificationCenter.DefaultCenter().PostNotification(this, "ProcessExplosionAtLocation", new LocationExplosion(orb2Instance.transform.position, explosion));
 		NotificationCenter.DefaultCenter().PostNotification(this, "AdjustScore", playerPoints);

@@ -23,11 +23,11 @@ public class EnemyDroner : EnemyLerpBase
 		}
 
 		objPlayer = GameObject.FindGameObjectWithTag("Player");
-		barrelTop = base.GetComponent<ShootBullets>();
-		barrelBottom = base.GetComponent<ShootBullets2>();
-		barrelBack1 = base.GetComponent<ShootBullets3>();
-		barrelBack2 = base.GetComponent<ShootBullets4>();
-		barrelFront = base.GetComponent<ShootBullets5>();
+		barrelTop = GetComponent<ShootBullets>();
+		barrelBottom = GetComponent<ShootBullets2>();
+		barrelBack1 = GetComponent<ShootBullets3>();
+		barrelBack2 = GetComponent<ShootBullets4>();
+		barrelFront = GetComponent<ShootBullets5>();
 
 		engageLocation = new Vector3(transform.position.x + initialLerpX,
 		                                   transform.position.y + initialLerpY,

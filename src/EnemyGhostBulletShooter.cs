@@ -19,21 +19,21 @@ public class EnemyGhostBulletShooter : MonoBehaviour
 	
 	void Start ()
 	{
-		shootBullets1 = base.GetComponent<ShootBullets>();
+		shootBullets1 = GetComponent<ShootBullets>();
 		InvokeRepeating("Shoot1", shoot1InitialPause, shoot1ShootRate);
 		
 		if (numberOfShootPoints > 1) {
-			shootBullets2 = base.GetComponent<ShootBullets2>();
+			shootBullets2 = GetComponent<ShootBullets2>();
 			InvokeRepeating("Shoot2", shoot2InitialPause, shoot2ShootRate);
 		}
 		
 		if (numberOfShootPoints > 2) {
-			shootBullets3 = base.GetComponent<ShootBullets3>();
+			shootBullets3 = GetComponent<ShootBullets3>();
 			InvokeRepeating("Shoot3", shoot3InitialPause, shoot3ShootRate);
 		}
 		
 		if (numberOfShootPoints > 3) {
-			shootBullets4 = base.GetComponent<ShootBullets4>();
+			shootBullets4 = GetComponent<ShootBullets4>();
 			InvokeRepeating("Shoot4", shoot4InitialPause, shoot4ShootRate);
 		}
 		
@@ -43,7 +43,7 @@ public class EnemyGhostBulletShooter : MonoBehaviour
 	private void ReleaseDeathMessage (Notification note)
 	{
 		if (note.data.ToString() == stopDeathMessage) {
-			Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 	

@@ -25,7 +25,7 @@ public class EnemyLerpJagOneDir : EnemyLerpBase
     private float time = 1f;
     private int shootSequencesProcessed = 0;
     private float rotationAngle = 0f;
-    private EnemyLerpJagOneDir.TargetMode targetMode = TargetMode.OnPath; // Start on the path
+    private TargetMode targetMode = TargetMode.OnPath; // Start on the path
     private float modeChangeDuration = 0.5f;            // Duration of each targeting mode, alternate targeting mode at this interval
     public float angle;
     public float leaveDelay;
@@ -116,7 +116,7 @@ public class EnemyLerpJagOneDir : EnemyLerpBase
 
         if (lookAt)
         {
-            rotationAngle = Helper.GetAngle(transform.position, objPlayer.transform.position); ;
+            rotationAngle = Helper.GetAngle(transform.position, objPlayer.transform.position);
             Quaternion q = Quaternion.AngleAxis(rotationAngle, Vector3.forward);
             transform.rotation = Quaternion.Slerp(transform.rotation, q, Time.deltaTime * 10f);
         }
@@ -238,14 +238,14 @@ public class EnemyLerpJagOneDir : EnemyLerpBase
     //x and y location on the radius of the cirle
     private void SetTargetPosition()
     {
-        if (targetMode == EnemyLerpJagOneDir.TargetMode.Anywhere)
+        if (targetMode == TargetMode.Anywhere)
         {
-            targetMode = EnemyLerpJagOneDir.TargetMode.OnPath;
+            targetMode = TargetMode.OnPath;
             SetTargetPosition(xNew, yNew);
         }
         else
         {
-            targetMode = EnemyLerpJagOneDir.TargetMode.Anywhere;
+            targetMode = TargetMode.Anywhere;
 
             //Get a random x and y with a small offset based on
             //this sprites current position (whereever the flight path

@@ -73,7 +73,7 @@ public class EnemyLerpShootOneDir : EnemyLerpBase
 
         if (lookAt)
         {
-            rotationAngle = Helper.GetAngle(transform.position, objPlayer.transform.position); ;
+            rotationAngle = Helper.GetAngle(transform.position, objPlayer.transform.position);
             Quaternion q = Quaternion.AngleAxis(rotationAngle, Vector3.forward);
             transform.rotation = Quaternion.Slerp(transform.rotation, q, Time.deltaTime * 10f);
         }

@@ -206,7 +206,7 @@ public class LevelManager : MonoBehaviour
             yield return null;
         }
 
-        this.topInfoTextLeft.text = this.topInfoTextRight.text = string.Empty;;
+        this.topInfoTextLeft.text = this.topInfoTextRight.text = string.Empty;
 
         // Ends the bonus by calling SetWeapons with a null name; StopAllCoroutines in
         // LevelCompleted skips this step.
@@ -255,7 +255,7 @@ public class LevelManager : MonoBehaviour
             // Hide pause button
             GameObject.Find( "PauseButton" ).SetActive( false );
 
-            this.topInfoTextLeft.text = this.topInfoTextRight.text = string.Empty;;
+            this.topInfoTextLeft.text = this.topInfoTextRight.text = string.Empty;
 
             // The ship flies off two seconds after completion.
             Invoke( "MoveShipOutOfView", 2.0f );

@@ -25,7 +25,7 @@ public class PathDefinition : MonoBehaviour
         {
             yield return this.Points[index];
 
-            if ( this.Points.Length == 1 ) continue;;
+            if ( this.Points.Length == 1 ) continue;
 
             if ( index <= 0 )
             {

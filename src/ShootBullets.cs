@@ -341,7 +341,7 @@ public class ShootBullets : MonoBehaviour
 		while ( waveCount < numberOfWaves ) {
 			int i = 0;
 			while ( i < numberOfBulletsToFire ) {
-				if ( shootDirection == Shooter.ShootDirection.LaunchDirection || shootDirection == Shooter.ShootDirection.LaunchDirection ) {
+				if ( shootDirection == Shooter.ShootDirection.LaunchDirection ) {
 					rotation = facingRight ? 0 : 180;
 				}
 				else if ( shootDirection == Shooter.ShootDirection.TowardsPlayer ) {

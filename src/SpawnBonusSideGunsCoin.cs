@@ -66,4 +66,4 @@ public class SpawnBonusSideGunsCoin : MonoBehaviour
         // Spawn only once
         Destroy( gameObject );
     }
-} // End SpawnBonusSideGuns
+} // SpawnBonusSideGunsCoin

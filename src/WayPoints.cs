@@ -52,12 +52,12 @@ public class WayPoints
         incrementor = 1;
         if (index.HasValue)
         {
-            if (index != null) index = index.Value + 1;
+            index = index.Value + 1;
         }
         else
             index = 1;
 
-        if (index != null && (index - 1) >= points.Count)
+        if ((index - 1) >= points.Count)
         {
             return Vector3.zero;
         }
@@ -70,12 +70,12 @@ public class WayPoints
         incrementor = 1;
         if (index.HasValue)
         {
-            if (index != null) index = index.Value + 1;
+            index = index.Value + 1;
         }
         else
             index = 1;
 
-        if (index != null && (index - 1) >= points.Count)
+        if ((index - 1) >= points.Count)
         {
             index = 1;
         }
