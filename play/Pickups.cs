@@ -1,4 +1,4 @@
-// The bonus pickups along each level (J14): a bonus weapon, the side guns and the StopSideGuns
+// The bonus pickups along each level: a bonus weapon, the side guns and the StopSideGuns
 // marker after them, the bonus bendy lazer and a bonus nuke. Each scene's wave table in Waves.cs
 // ends with .WithPickups(scene). The pickups come in above or below the line a ship holds without
 // input, so only a player who flies into them collects them.

@@ -1,11 +1,11 @@
-// J24: the effect scripts, each in a small scene built the way the scripts expect.
+// The effect scripts, each in a small scene built the way the scripts expect.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class EffectTests : SmallSceneTests
 {
-    // J24: effects remove themselves on time: a one-shot particle system after duration plus
+    // Effects remove themselves on time: a one-shot particle system after duration plus
     // lifetime (a looping one never), a countdown, a Destroyer (or its message).
     [Fact]
     public void EffectsDestroyThemselvesOnTime()

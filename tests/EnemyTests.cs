@@ -1,5 +1,5 @@
-// Enemies and bosses along the levels as play builds them (J10, J11) and the hit rules they rest
-// on (J12): hits count once the starting phase is over, parts pass them to their parent, and enemy
+// Enemies and bosses along the levels as play builds them and the hit rules they rest
+// on: hits count once the starting phase is over, parts pass them to their parent, and enemy
 // shots can be shot down unless they are unshootable.
 using System;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ public class EnemyTests
     static float Turn(Vector2 a, Vector2 b) { a = a.normalized; b = b.normalized; return (float)(Math.Acos(Math.Clamp(a.x * b.x + a.y * b.y, -1f, 1f)) * 180.0 / Math.PI); }
 
     [Fact]
-    public void J10_Scene02sShootersComeInMoveAndFire()
+    public void Scene02sShootersComeInMoveAndFire()
     {
         Play(2);
         // The wave at x = 25 is reached when the camera is at 25 - 9.25, 20.25 s from the start.
@@ -53,7 +53,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J11_TheWarBotHoldsTheCameraUntilANukeDestroysItThenTheGameIsCompleted()
+    public void TheWarBotHoldsTheCameraUntilANukeDestroysItThenTheGameIsCompleted()
     {
         Reach(8, "BossWarBot");
         Assert.True(WaitFor(() => !CameraMove.moveCamera, 10));

@@ -1,4 +1,4 @@
-// The level jobs J6-J9, J12, J13 and J16-J20 through Scene01 ... Scene08 as play builds them, and the
+// The levels Scene01 ... Scene08 as play builds them, and the
 // rules they rest on (bullet power, instructions, ads, death, completion, spawner and damage rules).
 using System;
 using System.Linq;
@@ -24,7 +24,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J6_LevelStartShowsInstructionsGetReadyFliesInAndStartsScrollingShootingAndMusic()
+    public void LevelStartShowsInstructionsGetReadyFliesInAndStartsScrollingShootingAndMusic()
     {
         TestGame.Fresh(s => { s.Score = 5; s.CoinsCount = 7; });
         Play("Scene01", false);
@@ -60,7 +60,7 @@ public class LevelTests
     [Theory]
     [InlineData("LinuxPlayer", 0f)]
     [InlineData("Android", 3f)]
-    public void J7_ShipFollowsThePointerButNotWhilePausedOrWithAButtonSelected(string platform, float touchOffset)
+    public void ShipFollowsThePointerButNotWhilePausedOrWithAButtonSelected(string platform, float touchOffset)
     {
         TestGame.Fresh();
         Do("platform " + platform);
@@ -83,7 +83,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J8_GunFiresTheLoadedWeaponThreeWayWithHomingMissilesAndTheBendyLazer()
+    public void GunFiresTheLoadedWeaponThreeWayWithHomingMissilesAndTheBendyLazer()
     {
         TestGame.Fresh(s => { s.SelectedWeapon = "LAZER"; s.BendyLaserHot = true; });
         Play("Scene03");
@@ -116,7 +116,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J9_TheCameraTriggerStartsAWaveThatSpawnsItsNumberWithItsParameters()
+    public void TheCameraTriggerStartsAWaveThatSpawnsItsNumberWithItsParameters()
     {
         TestGame.Fresh();
         Play("Scene02");
@@ -159,7 +159,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J12_ShotsHurtEnemiesAndAKillExplodesScoresAndDropsCoins()
+    public void ShotsHurtEnemiesAndAKillExplodesScoresAndDropsCoins()
     {
         TestGame.Fresh();
         Play("Scene01");
@@ -229,7 +229,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J13_ACoinDriftsAndBobsToTheShipAndAnUncollectedOneExpires()
+    public void ACoinDriftsAndBobsToTheShipAndAnUncollectedOneExpires()
     {
         TestGame.Fresh();
         Play("Scene01");
@@ -254,7 +254,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J16_AHitKillsTheShipSavesTheStatsAndReloadsAtTheLastCheckpointWithAnAdOnTheFourthDeath()
+    public void AHitKillsTheShipSavesTheStatsAndReloadsAtTheLastCheckpointWithAnAdOnTheFourthDeath()
     {
         TestGame.Fresh(s => s.Score = 100);
         Play("Scene01");
@@ -315,7 +315,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J17_FinishingScene01ShowsTheStatisticsAndContinueLoadsScene02()
+    public void FinishingScene01ShowsTheStatisticsAndContinueLoadsScene02()
     {
         TestGame.Fresh();
         Play("Scene01", false);
@@ -361,7 +361,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J18_MessagersShowTheirTextAndADeathMessagePosterHoldsTheCameraUntilTheWaveGoes()
+    public void MessagersShowTheirTextAndADeathMessagePosterHoldsTheCameraUntilTheWaveGoes()
     {
         TestGame.Fresh();
         Play("Scene01");
@@ -402,7 +402,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J19_MusicChainsByClipLengthAndSoundsPlayOnceOrRepeatedlyAtTheSavedVolumes()
+    public void MusicChainsByClipLengthAndSoundsPlayOnceOrRepeatedlyAtTheSavedVolumes()
     {
         TestGame.Fresh(s => { s.MusicVolume = 50; s.FXVolume = 40; });
         Play("Scene01");
@@ -422,7 +422,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J20_PauseFreezesTheLevelAndUpgradesFromThePauseScreenReloadTheGun()
+    public void PauseFreezesTheLevelAndUpgradesFromThePauseScreenReloadTheGun()
     {
         TestGame.Fresh(s => s.CoinsCount = 1000);
         Play("Scene01");

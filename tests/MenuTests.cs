@@ -1,4 +1,4 @@
-// The menu jobs J1-J5 through MenuScene as play builds it, and the shop's rules they rest on.
+// The menu through MenuScene as play builds it, and the shop's rules they rest on.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,7 +10,7 @@ public class MenuTests
     static int Logged(string start) { return TestGame.Log.Count(l => l.StartsWith(start)); }
 
     [Fact]
-    public void J1_FirstLaunchIsMarkedAndQuitSavesAndEndsTheRun()
+    public void FirstLaunchIsMarkedAndQuitSavesAndEndsTheRun()
     {
         TestGame.Fresh();
         Assert.True(Helper.GetSavedData().FirstLaunchNotified);
@@ -23,7 +23,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J2_UpgradesScreenShowsTheSavedStateAndCloseBringsTheMenuBack()
+    public void UpgradesScreenShowsTheSavedStateAndCloseBringsTheMenuBack()
     {
         TestGame.Fresh();
         TestGame.Do("press UpgradesButton");
@@ -57,7 +57,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J3_BuyingDebitsSelectsRelabelsAndIsSavedForTheNextRun()
+    public void BuyingDebitsSelectsRelabelsAndIsSavedForTheNextRun()
     {
         TestGame.Fresh(s => s.CoinsCount = 2500);
         TestGame.Do("press UpgradesButton", "press BuyElectricBolt");
@@ -110,7 +110,7 @@ public class MenuTests
     [Theory]
     [InlineData("BendyLazer")]
     [InlineData("Nuke")]
-    public void J4_AddOnsAreBoughtOnceThenToggle(string addOn)
+    public void AddOnsAreBoughtOnceThenToggle(string addOn)
     {
         TestGame.Fresh(s => s.CoinsCount = 2500);
         TestGame.Do("press UpgradesButton");
@@ -125,7 +125,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J5_WatchingAnAdAddsCoinsToTheSavedDataAndTheLabel()
+    public void WatchingAnAdAddsCoinsToTheSavedDataAndTheLabel()
     {
         TestGame.Fresh(s => s.CoinsCount = 50);
         TestGame.Restart();

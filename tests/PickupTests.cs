@@ -1,4 +1,4 @@
-// The bonus pickups (J14) and the nuke (J15) through the levels as play builds them, and the rules
+// The bonus pickups and the nuke through the levels as play builds them, and the rules
 // they rest on: the bonus weapon list and countdown, the side guns' end, the nuke button's guards,
 // its re-enable and the nuke damage by scene.
 using System;
@@ -23,7 +23,7 @@ public class PickupTests
     }
 
     [Fact]
-    public void J14_BonusWeaponSideGunsBendyLazerAndBonusNukeAlongScene01()
+    public void BonusWeaponSideGunsBendyLazerAndBonusNukeAlongScene01()
     {
         TestGame.Fresh();
         Play("Scene01");
@@ -64,7 +64,7 @@ public class PickupTests
     }
 
     [Fact]
-    public void J15_TheNukeButtonKillsTheEnemiesOnScreenOnceShootingStartedAndComesBackWithNukeHot()
+    public void TheNukeButtonKillsTheEnemiesOnScreenOnceShootingStartedAndComesBackWithNukeHot()
     {
         TestGame.Fresh(s => s.PurchasedNuke = s.NukeHot = true);
         Play("Scene01");

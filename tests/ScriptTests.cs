@@ -1,4 +1,4 @@
-// J21-J23, J25: transitions, paths, screen aspect and helpers, each in a small scene built in code.
+// Transitions, paths, screen aspect and helpers, each in a small scene built in code.
 using System.Collections.Generic;
 using System.Linq;
 using Splines;
@@ -44,7 +44,7 @@ public abstract class SmallSceneTests : System.IDisposable
 
 public class ScriptTests : SmallSceneTests
 {
-    // J21: a TransitionGroup shows its panels and plays them in (alpha up to each one's own,
+    // A TransitionGroup shows its panels and plays them in (alpha up to each one's own,
     // scale, colour), then out, hiding each panel when its fade ends.
     [Fact]
     public void TransitionGroupPlaysPanelsInAndOut()
@@ -123,7 +123,7 @@ public class ScriptTests : SmallSceneTests
         return follow;
     }
 
-    // J22: PathFollow starts on the first waypoint and walks the path back and forth.
+    // PathFollow starts on the first waypoint and walks the path back and forth.
     [Fact]
     public void PathFollowWalksThePathBackAndForth()
     {
@@ -172,7 +172,7 @@ public class ScriptTests : SmallSceneTests
         Near(new Vector3(1.47f, 0), follow.transform.position);
     }
 
-    // J23: 4:3 shrinks the screens and letterboxes both cameras over a black background camera;
+    // 4:3 shrinks the screens and letterboxes both cameras over a black background camera;
     // 1.41 only shrinks; 16:10 and 3:2 widen the view.
     [Theory]
     [InlineData(1024, 768, true, 6f, 0.125f)]
@@ -214,7 +214,7 @@ public class ScriptTests : SmallSceneTests
         for (int i = 0; i < names.Length; i++) Near(shrunk ? new Vector3(widths[i], 0.9f, 1) : Vector3.one, screens[i].localScale);
     }
 
-    // J25: Helper's angles, force vectors, screen centre, splined waypoints around it and Bezier
+    // Helper's angles, force vectors, screen centre, splined waypoints around it and Bezier
     // points; CRSpline through its points and CubicBez.
     [Fact]
     public void HelperComputesAnglesVectorsAndCurves()
