@@ -42,8 +42,8 @@ public static class Host
         return g;
     }
 
-    static string V(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
-    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    static string Coordinates(Vector3 v) { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", v.x, v.y, v.z); }
+    static float ParseFloat(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
     /// <summary>Runs one command line and returns its answer (empty for none).</summary>
     public static string Execute(string line)
@@ -62,11 +62,11 @@ public static class Host
                 Frame();
                 return "";
             case "wait":
-                Frame(F(arg));
+                Frame(ParseFloat(arg));
                 return "";
             case "pointer":
                 if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(null);
-                Input.Hold(F(words[1]), F(words[2]), Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer);
+                Input.Hold(ParseFloat(words[1]), ParseFloat(words[2]), Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer);
                 return "";
             case "release":
                 Input.Release();
@@ -87,7 +87,7 @@ public static class Host
             case "where":
                 var t = Active(arg).transform;
                 var camera = t.GetComponent<Camera>();
-                string answer = V(t.position) + " scale " + V(t.localScale);
+                string answer = Coordinates(t.position) + " scale " + Coordinates(t.localScale);
                 if (camera != null) answer += string.Format(CultureInfo.InvariantCulture, " size {0:F2} rect {1}", camera.orthographicSize, camera.rect);
                 return answer;
             case "platform":

@@ -29,7 +29,7 @@ public class SetScreenAspectGame : MonoBehaviour {
 
 
     float targetaspect = 1.7778f;
-    float windowaspect = (float)Screen.width / (float)Screen.height;
+    float windowaspect = (float)Screen.width / Screen.height;
 
     // this is of course assuming that we want to fit a 16:9 game,
     // but position it within a 4:3 frame with letterboxing
